@@ -1,0 +1,51 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace XRechnung.Viewer
+{
+    public partial class XRechnungButtons : DevExpress.XtraEditors.XtraUserControl
+    {
+        public string XmlFilePath { get; set; }
+        public string ConfigFilePath { get; set; }
+
+        public XRechnungButtons()
+        {
+            InitializeComponent();
+        }
+
+        public void EnableHtmlButton(bool isEnabled)
+        {
+            btnHtmlViewer.Enabled = isEnabled;
+        }
+        /// <summary>
+        /// The caller passes the whole quoted command line as FileName and leaves Arguments empty.
+        /// Relative script paths resolve against the current directory.
+        /// </summary>
+        private ProcessStartInfo DirectoryStartInfo(string fileName)
+        {
+            return new ProcessStartInfo
+            {
+                WorkingDirectory = Directory.GetCurrentDirectory(),
+                WindowStyle = ProcessWindowStyle.Normal,
+                FileName = fileName,
+                RedirectStandardInput = true,
+                UseShellExecute = false
+            };
+        }
+
+        private void BtnHtmlViewer_Clicked(object sender, EventArgs ev)
+        {
+            var process = Process.Start(DirectoryStartInfo("\"./validateXRechnungScript/ViewXRechnung.cmd\" \"" + XmlFilePath + "\""));
+            process.OutputDataReceived += (s, e) => Bite.Diagnostics.Log.Info(e.Data);
+            process.ErrorDataReceived += (s, e) => Bite.Diagnostics.Log.Info(e.Data);
+        }
+
+        private void BtnValidate_Click(object sender, EventArgs e)
+        {
+            // Opens the report script with the config path last handed over by the validation
+            // control.
+            Process.Start(DirectoryStartInfo("\"./validateXRechnungScript/ValidateXRechnung.cmd\" \"" + ConfigFilePath + "\" \"" + XmlFilePath + "\""));
+        }
+    }
+}
