@@ -14,12 +14,10 @@ namespace Bite.FrameworkMVP.CRUD
     /// Lets helpers such as StandardPresenterMethods reach a presenter's database, validators and
     /// table without knowing its generic types.
     /// </summary>
-    public interface ICRUDPresenter
+    public partial interface ICRUDPresenter
     {
-        IFDatabase Database { get; }
         INumberValidator Validator { get; }
         IValidation ValidatorUnique { get; }
-        DataTable CRUDTable { get; }
     }
 
     /// <summary>

@@ -7,7 +7,7 @@ namespace Bite.FrameworkMVP.CRUD
     /// <summary>
     ///     Interface used for the Presenter to coomunicate with the View
     /// </summary>
-    public interface ICRUDPresenter
+    public partial interface ICRUDPresenter
     {
         /// <summary>
         ///     Gets the CRUD table used.
