@@ -19,16 +19,17 @@ namespace XRechnung.Viewer
             btnHtmlViewer.Enabled = isEnabled;
         }
         /// <summary>
-        /// The caller passes the whole quoted command line as FileName and leaves Arguments empty.
-        /// Relative script paths resolve against the current directory.
+        /// The caller passes the script as FileName and the quoted paths as arguments. Relative
+        /// script paths resolve against the current directory.
         /// </summary>
-        private ProcessStartInfo DirectoryStartInfo(string fileName)
+        private ProcessStartInfo DirectoryStartInfo(string fileName, string arguments)
         {
             return new ProcessStartInfo
             {
                 WorkingDirectory = Directory.GetCurrentDirectory(),
                 WindowStyle = ProcessWindowStyle.Normal,
                 FileName = fileName,
+                Arguments = arguments,
                 RedirectStandardInput = true,
                 UseShellExecute = false
             };
@@ -36,7 +37,7 @@ namespace XRechnung.Viewer
 
         private void BtnHtmlViewer_Clicked(object sender, EventArgs ev)
         {
-            var process = Process.Start(DirectoryStartInfo("\"./validateXRechnungScript/ViewXRechnung.cmd\" \"" + XmlFilePath + "\""));
+            var process = Process.Start(DirectoryStartInfo("./validateXRechnungScript/ViewXRechnung.cmd", "\"" + XmlFilePath + "\""));
             process.OutputDataReceived += (s, e) => Bite.Diagnostics.Log.Info(e.Data);
             process.ErrorDataReceived += (s, e) => Bite.Diagnostics.Log.Info(e.Data);
         }
@@ -45,7 +46,7 @@ namespace XRechnung.Viewer
         {
             // Opens the report script with the config path last handed over by the validation
             // control.
-            Process.Start(DirectoryStartInfo("\"./validateXRechnungScript/ValidateXRechnung.cmd\" \"" + ConfigFilePath + "\" \"" + XmlFilePath + "\""));
+            Process.Start(DirectoryStartInfo("./validateXRechnungScript/ValidateXRechnung.cmd", "\"" + ConfigFilePath + "\" \"" + XmlFilePath + "\""));
         }
     }
 }

@@ -23,6 +23,10 @@ namespace XRechnung.Core
         public enum ValidationConfigVersion
         {
             /// <summary>
+            /// No version chosen yet
+            /// </summary>
+            None = -1,
+            /// <summary>
             /// Version 1.2.2
             /// </summary>
             V1_2_2 = 0,
@@ -68,6 +72,7 @@ namespace XRechnung.Core
             // version.
             return Enum.GetValues(typeof(ValidationConfigVersion))
                         .Cast<ValidationConfigVersion>()
+                        .Where(x => x != ValidationConfigVersion.None)
                         .ToList();
         }
 

@@ -1,0 +1,22 @@
+// Stand-in for DevExpress.XtraTab: the Windows Forms tab control. Written from its callers; no
+// DevExpress code.
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraTab
+{
+    public class XtraTabControl : TabControl, ISupportInitialize
+    {
+        public XtraTabPage SelectedTabPage {
+            get { return SelectedTab as XtraTabPage; }
+            set { SelectedTab = value; }
+        }
+
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
+    public class XtraTabPage : TabPage
+    {
+    }
+}
