@@ -131,5 +131,15 @@ namespace Tests.Bite
             Assert.Equal("blau", SessionData.GetParameterString("Farbe", "rot"));
             Assert.Equal("rot", SessionData.GetParameterString("Fehlt", "rot"));
         }
+
+        [Fact]
+        public void TestHooksAnswerOnlyUnderNUnit()
+        {
+            object caught = null;
+            SimulateUserInteraction.TestDialogSetCatcher = dialog => caught = dialog;
+            Assert.False(SimulateUserInteraction.IsWithinTest);
+            Assert.False(SimulateUserInteraction.GetTestDialogResult("Dialog"));
+            Assert.Null(caught);
+        }
     }
 }
