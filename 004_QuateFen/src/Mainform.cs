@@ -281,7 +281,9 @@ namespace QuateFen
                 {
                     RallanoCon.Show(this, E.ToString(), "Details", new DialogResult[] { DialogResult.OK }, Data.close, 0);
                 }
+                // Without a connection there is nothing to load.
                 Close();
+                return;
             }
 
             FillAnsicht();
@@ -675,7 +677,7 @@ namespace QuateFen
      
                 String SQLRKOR = "SELECT r.TBSKEY, z.RPZKEY, (z.RPZ_SUMME - (z.RPZ_SUMME * (z.RPZ_RBPRZ / 100))) AS 'Rechnungsbetrag gesamt', z.SOBKEY,\r\n                            (CASE WHEN r.RKO_RECHNR <> 0 THEN (z.RPZ_SUMME - (z.RPZ_SUMME * (z.RPZ_RBPRZ / 100))) ELSE 0 END) AS 'gedruckte Rechnungen',\r\n                            (CASE WHEN r.RKO_RECHNR = 0 THEN (z.RPZ_SUMME - (z.RPZ_SUMME * (z.RPZ_RBPRZ / 100))) ELSE 0 END) AS 'ungebuchte Rechnungen'\r\n                            FROM PUB.RKO r\r\n                            LEFT OUTER JOIN PUB.RPZ z ON r.SMAKEY = z.SMAKEY AND r.RKOKEY = z.RKOKEY \r\n                            WHERE r.SMAKEY mandant AND r.TBSKEY <> '0' AND (r.RKO_ART = 'R' OR r.RKO_ART = 'S' OR r.RKO_ART = 'G')\r\n                            GROUP BY r.TBSKEY, z.RPZKEY, (z.RPZ_SUMME - (z.RPZ_SUMME * (z.RPZ_RBPRZ / 100))), z.SOBKEY,\r\n                            (CASE WHEN r.RKO_RECHNR <> 0 THEN (z.RPZ_SUMME - (z.RPZ_SUMME * (z.RPZ_RBPRZ / 100))) ELSE 0 END) ,\r\n                            (CASE WHEN r.RKO_RECHNR = 0 THEN (z.RPZ_SUMME - (z.RPZ_SUMME * (z.RPZ_RBPRZ / 100))) ELSE 0 END) ";
      
-                String SQLESJ = "SELECT b.BFA_DATUM, b.ESJKEY, b.SOBKEY, SUM(CASE WHEN BFA_BETR = 0 THEN 0 ELSE CASE WHEN b.BFA_WTPROTWMSH = 'H' OR b.BFA_WTPROTWMSH = '' THEN CASE WHEN b.BFA_ZUSPRZ = 0 THEN (b.BFA_MIN / 60) * b.BFA_BETR ELSE (((b.BFA_MIN / 60) / 100) * b.BFA_ZUSPRZ) * b.BFA_BETR END ELSE CASE WHEN b.BFA_MIN <= 1 THEN CASE WHEN b.BFA_ZUSPRZ = 0 THEN (b.BFA_MENGE * b.BFA_BETR) ELSE ((b.BFA_MENGE * b.BFA_BETR) * b.BFA_ZUSPRZ) / 100 END ELSE CASE WHEN b.BFA_ZUSPRZ = 0 THEN (b.BFA_MIN / 60) * b.BFA_BETR ELSE (((b.BFA_MIN / 60) / 100) * BFA.BFA_ZUSPRZ) * b.BFA_BETR END END END END) AS 'Bewertete Summe'\r\n                            " +
+                String SQLESJ = "SELECT b.BFA_DATUM, b.ESJKEY, b.SOBKEY, SUM(CASE WHEN BFA_BETR = 0 THEN 0 ELSE CASE WHEN b.BFA_WTPROTWMSH = 'H' OR b.BFA_WTPROTWMSH = '' THEN CASE WHEN b.BFA_ZUSPRZ = 0 THEN (b.BFA_MIN / 60) * b.BFA_BETR ELSE (((b.BFA_MIN / 60) / 100) * b.BFA_ZUSPRZ) * b.BFA_BETR END ELSE CASE WHEN b.BFA_MIN <= 1 THEN CASE WHEN b.BFA_ZUSPRZ = 0 THEN (b.BFA_MENGE * b.BFA_BETR) ELSE ((b.BFA_MENGE * b.BFA_BETR) * b.BFA_ZUSPRZ) / 100 END ELSE CASE WHEN b.BFA_ZUSPRZ = 0 THEN (b.BFA_MIN / 60) * b.BFA_BETR ELSE (((b.BFA_MIN / 60) / 100) * b.BFA_ZUSPRZ) * b.BFA_BETR END END END END) AS 'Bewertete Summe'\r\n                            " +
                                 "FROM PUB.BFA b \r\n                            WHERE b.SMAKEY mandant    \r\n                            GROUP BY b.BFA_DATUM, b.ESJKEY, b.SOBKEY";
     
                 String SQLSOB = "SELECT o.SOBKEY, o.TBSKEY\r\n                            FROM PUB.SOB o \r\n                            WHERE o.SMAKEY mandant\r\n                            GROUP BY o.SOBKEY, o.TBSKEY";

@@ -12,6 +12,32 @@ namespace DevExpress.Utils
 
     public enum Locations { Default, Top, Bottom, Left, Right }
 
+    public enum FormatType { None, Numeric, DateTime, Custom }
+
+    /// <summary>
+    /// How a value is turned into text: FormatString applies unless FormatType is None.
+    /// </summary>
+    public class FormatInfo
+    {
+        public FormatType FormatType { get; set; }
+        public string FormatString { get; set; } = "";
+
+        public string Format( object value )
+        {
+            if( value == null || value == DBNull.Value ) return "";
+            if( FormatType == FormatType.None || string.IsNullOrEmpty( FormatString ) ) return Convert.ToString( value );
+            return string.Format( "{0:" + FormatString + "}", value );
+        }
+    }
+
+    /// <summary>
+    /// What a saved layout restores; FullLayout replaces everything.
+    /// </summary>
+    public class OptionsLayoutBase
+    {
+        public static OptionsLayoutBase FullLayout { get; } = new OptionsLayoutBase();
+    }
+
     public class AppearanceOptions
     {
         public bool UseFont { get; set; }

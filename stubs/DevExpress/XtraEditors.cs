@@ -154,6 +154,8 @@ namespace DevExpress.XtraEditors.Repository
 {
     public class RepositoryItem : Component, ISupportInitialize
     {
+        public string Name { get; set; }
+
         public void BeginInit() { }
         public void EndInit() { }
     }
