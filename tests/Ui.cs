@@ -73,21 +73,24 @@ namespace Tests
         }
 
         /// <summary>
-        /// Runs action; each modal window it opens gets the next answer (or is closed) and its
-        /// message is returned.
+        /// Runs action; each time another modal window comes to the top, it gets the next answer
+        /// (none or null closes it) and its message is returned. Answers run after the timer's
+        /// tick, so the windows they open are answered in turn.
         /// </summary>
         public static List<string> Answer( Action action, params Action<Form>[] answers )
         {
-            var seen = new HashSet<Form>( Application.OpenForms.Cast<Form>() );
+            var before = new HashSet<Form>( Application.OpenForms.Cast<Form>() );
             var messages = new List<string>();
+            Form last = null;
             int next = 0;
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += ( s, e ) => {
-                foreach( var form in Application.OpenForms.Cast<Form>().Where( f => f.Visible && !seen.Contains( f ) ).ToList() ) {
-                    seen.Add( form );
-                    messages.Add( MessageOf( form ) );
-                    if( next < answers.Length ) answers[next++]( form ); else form.Close();
-                }
+                var top = Application.OpenForms.Cast<Form>().LastOrDefault( f => f.Visible && f.Modal && !before.Contains( f ) );
+                if( top == null || top == last ) return;
+                last = top;
+                messages.Add( MessageOf( top ) );
+                var answer = next < answers.Length ? answers[next++] : null;
+                top.BeginInvoke( (Action) ( () => { if( answer != null ) answer( top ); else top.Close(); } ) );
             };
             timer.Start();
             try { action(); } finally { timer.Stop(); }

@@ -60,15 +60,16 @@ namespace QuateFen
                 tbVonDatum.Leave += new EventHandler(tbVonDatum_Leave);
                 tbBisDatum.Leave += new EventHandler(tbBisDatum_Leave);
 
-                // The values are strings, so the "d" format has no effect and the text passes
-                // through unchanged.
-                tbVonDatum.Text = String.Format("{0:d}", valueVonDatum);
-                tbBisDatum.Text = String.Format("{0:d}", valueBisDatum);
-
                 // The "0" mask positions require a digit for the start date. The "9" positions in
                 // the end date mask accept a blank.
                 tbVonDatum.Mask = "00/00/0000";
                 tbBisDatum.Mask = "99/99/9999";
+
+                // The values are strings, so the "d" format has no effect and the text passes
+                // through unchanged. They are set after the masks, which Mono's masked box would
+                // otherwise clear.
+                tbVonDatum.Text = String.Format("{0:d}", valueVonDatum);
+                tbBisDatum.Text = String.Format("{0:d}", valueBisDatum);
 
                 buttonOk.Text = "OK";
                 buttonCancel.Text = "Abbrechen";

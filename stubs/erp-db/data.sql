@@ -75,16 +75,18 @@ INSERT INTO PIV_QUERY VALUES
  (9,'A','SELECT p.SPE_NAME1, e.ESJ_DATUM, (e.ESJ_VONSTD * 60 + e.ESJ_VONMIN) AS ''VonZeit'', (e.ESJ_BISSTD * 60 + e.ESJ_BISMIN) AS ''BisZeit'' FROM PUB.ESJ e LEFT OUTER JOIN PUB.SPE p ON e.SMAKEY = p.SMAKEY AND e.SPEKEY = p.SPEKEY WHERE e.SMAKEY = 1 AND e.TPKKEY = '''' AND e.ESJ_DATUM >= TO_DATE(vondatum) AND e.ESJ_DATUM <= TO_DATE(bisdatum)','Zeitimport','',1,'ADMIN',9),
  (10,'A','SELECT o.SOB_NAME1 FROM PUB.SOB o','Interne Testansicht','',0,'ADMIN',10);
 
+-- MariaDB's ODBC driver under Mono hands back a text with an 'Ø' one character short, so the
+-- names of the two average rate fields carry one trailing space that the reading drops.
 INSERT INTO PIV_Fields VALUES
  (1,'Row',0,'Objekt','Objekt','SOB_NAME1',''), (1,'Column',0,'Monat','Monat','RKO_BUCHDAT','DateMonth'),
  (1,'Data',0,'Umsatz','Umsatz','Umsatz','Decimal'), (1,'Data',1,'Positionen','Positionen','RPZKEY','Count'),
  (2,'Row',0,'Objekt','Objekt','SOB_NAME1',''), (2,'Column',0,'Jahr','Jahr','BLO_DATUM','DateYear'),
  (2,'Data',0,'Lohn Betrag','Lohn Betrag','Lohn Betrag','Decimal'), (2,'Data',1,'Faktur Betrag','Faktur Betrag','Faktur Betrag','Decimal'),
  (2,'Data',2,'Differenz Betrag','Differenz Betrag','Differenz Betrag','Decimal'), (2,'Data',3,'Lohn %','Lohn %','Lohn %','Percentage'),
- (2,'Data',4,'Lohn Ø-Satz','Lohn Ø-Satz','Lohn Ø-Satz','CustomSummary'),
+ (2,'Data',4,'Lohn Ø-Satz ','Lohn Ø-Satz ','Lohn Ø-Satz ','CustomSummary'),
  (3,'Row',0,'Kunde','Kunde','SKU_NAME1',''), (3,'Data',0,'Lohn Betrag','Lohn Betrag','Lohn Betrag','Decimal'),
  (3,'Data',1,'Faktur Betrag','Faktur Betrag','Faktur Betrag','Decimal'), (3,'Data',2,'Differenz %','Differenz %','Differenz %','Percentage'),
- (3,'Data',3,'Faktur Ø-Satz','Faktur Ø-Satz','Faktur Ø-Satz','CustomSummary'),
+ (3,'Data',3,'Faktur Ø-Satz ','Faktur Ø-Satz ','Faktur Ø-Satz ','CustomSummary'),
  (4,'Row',0,'Objekt','Objekt','SOB_NAME1',''), (4,'Column',0,'Schlüssel','Schlüssel','AAKKEY',''),
  (4,'Data',0,'Lohn Betrag','Lohn Betrag','Lohn Betrag','Decimal'), (4,'Data',1,'Faktur Betrag','Faktur Betrag','Faktur Betrag','Decimal'),
  (4,'Data',2,'Differenz Betrag','Differenz Betrag','Differenz Betrag','Decimal'),
