@@ -394,28 +394,47 @@ namespace DevExpress.XtraPivotGrid
         /// </summary>
         public void ShowPrintPreview()
         {
-            var document = new PrintDocument { DocumentName = Text };
-            document.DefaultPageSettings.PaperSize = new PaperSize( OptionsPrint.PageSettings.PaperKind.ToString(), 827, 1169 ) { RawKind = (int) OptionsPrint.PageSettings.PaperKind };
-            document.DefaultPageSettings.Landscape = OptionsPrint.PageSettings.Landscape;
-            int next = 0;
-            document.BeginPrint += ( s, e ) => next = 0;
-            document.PrintPage += ( s, e ) => {
-                using( var font = new Font( FontFamily.GenericSansSerif, 8 ) ) {
-                    float y = e.MarginBounds.Top, width = e.MarginBounds.Width / (float) Math.Max( 1, _grid.Columns.Count ), height = font.GetHeight( e.Graphics ) + 4;
-                    for( int c = 0; c < _grid.Columns.Count; c++ )
-                        e.Graphics.DrawString( _grid.Columns[c].HeaderText, font, Brushes.Black, new RectangleF( e.MarginBounds.Left + c * width, y, width, height ) );
-                    y += height;
-                    while( next < _grid.Rows.Count && y + height <= e.MarginBounds.Bottom ) {
-                        for( int c = 0; c < _grid.Columns.Count; c++ )
-                            e.Graphics.DrawString( Convert.ToString( _grid.Rows[next].Cells[c].Value ), font, Brushes.Black, new RectangleF( e.MarginBounds.Left + c * width, y, width, height ) );
-                        y += height;
-                        next++;
-                    }
-                    e.HasMorePages = next < _grid.Rows.Count;
-                }
-            };
-            using( var preview = new PrintPreviewDialog { Document = document } )
+            using( var preview = new PivotPrintPreview( _grid, OptionsPrint.PageSettings ) )
                 preview.ShowDialog( FindForm() );
         }
+    }
+
+    /// <summary>
+    /// A print preview of the pivot's cells: the pages are drawn at 100 dpi on A4, so no printer is
+    /// needed to see them.
+    /// </summary>
+    public class PivotPrintPreview : Form
+    {
+        public PivotPrintPreview( DataGridView grid, PivotPageSettings settings )
+        {
+            Text = "Druckvorschau";
+            Size = new Size( 900, 700 );
+            PageSettings = settings;
+            var pages = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoScroll = true, BackColor = SystemColors.AppWorkspace };
+            Controls.Add( pages );
+            var size = settings.Landscape ? new Size( 1169, 827 ) : new Size( 827, 1169 );
+            int next = 0;
+            using( var font = new Font( FontFamily.GenericSansSerif, 8 ) )
+                do {
+                    var page = new Bitmap( size.Width, size.Height );
+                    using( var graphics = Graphics.FromImage( page ) ) {
+                        graphics.Clear( Color.White );
+                        var margins = new Rectangle( 50, 50, size.Width - 100, size.Height - 100 );
+                        float y = margins.Top, width = margins.Width / (float) Math.Max( 1, grid.Columns.Count ), height = font.GetHeight( graphics ) + 4;
+                        for( int c = 0; c < grid.Columns.Count; c++ )
+                            graphics.DrawString( grid.Columns[c].HeaderText, font, Brushes.Black, new RectangleF( margins.Left + c * width, y, width, height ) );
+                        y += height;
+                        while( next < grid.Rows.Count && y + height <= margins.Bottom ) {
+                            for( int c = 0; c < grid.Columns.Count; c++ )
+                                graphics.DrawString( Convert.ToString( grid.Rows[next].Cells[c].Value ), font, Brushes.Black, new RectangleF( margins.Left + c * width, y, width, height ) );
+                            y += height;
+                            next++;
+                        }
+                    }
+                    pages.Controls.Add( new PictureBox { Image = page, Size = new Size( size.Width / 2, size.Height / 2 ), SizeMode = PictureBoxSizeMode.Zoom, Margin = new Padding( 10 ) } );
+                } while( next < grid.Rows.Count );
+        }
+
+        public PivotPageSettings PageSettings { get; }
     }
 }

@@ -147,6 +147,7 @@ namespace Tests.QuateFen
                 Assert.Equal( "01.03.2026 - 30.04.2026", shown.Single() );
                 Assert.Equal( "Benutzerdefiniertes Layout geladen: " + Path.GetDirectoryName( layout ) + "\\Umsatz pro Objekt.xml", Status( form, "Benutzerdefiniertes" ) );
                 Assert.Equal( "400,00", Cell( form, "Umsatz", "Rathaus", "März" ) );
+                File.Delete( layout );
             }
         }
     
@@ -213,6 +214,57 @@ namespace Tests.QuateFen
                 Choose( form, "Zeitimport", Period( "01.01.2026", "31.12.2026" ) );
                 Assert.Equal( "06:00", Cell( form, "Von (Ist)", "Anna Adler", "02.03.2026" ) );
                 Assert.Equal( "22:30", Cell( form, "Bis (Ist)", "Bernd Berg", "16.03.2026" ) );
+            }
+        }
+    
+        [Fact]
+        public void LayoutsAreSavedLoadedAndKeptInTheChosenFolder() { Scenario.Run( nameof( LayoutScenario ) ); }
+
+        private static void LayoutScenario()
+        {
+            File.Delete( Path.Combine( AppDomain.CurrentDomain.BaseDirectory, "Umsatz pro Objekt.xml" ) );
+            using( var form = Start() ) {
+                Choose( form, "Umsatz pro Objekt", Period( "01.03.2026", "30.04.2026" ) );
+                var chosen = Directory.CreateDirectory( Path.Combine( AppDomain.CurrentDomain.BaseDirectory, "Layouts" ) ).FullName;
+                Ui.Answer( Item( form, "Layout-Ordner" ).PerformClick, dialog => {
+                    // Mono's folder dialog is a tree of the whole disk: the test names the folder
+                    // through the dialog, as a user's choice in the tree would.
+                    var folderDialog = (FolderBrowserDialog) dialog.GetType().GetField( "owner", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic ).GetValue( dialog );
+                    folderDialog.SelectedPath = chosen;
+                    Ui.Press( "OK" )( dialog );
+                } );
+                Item( form, "Layout speichern" ).PerformClick();
+                var status = Status( form, "Layout erfolgreich gespeichert unter: " );
+                var file = status.Substring( "Layout erfolgreich gespeichert unter: ".Length );
+                Assert.Equal( chosen + "\\Umsatz pro Objekt.xml", file );
+                file = Path.Combine( chosen, "Umsatz pro Objekt.xml" );
+                var saved = XElement.Load( file );
+                saved.Elements( "Field" ).Single( f => (string) f.Attribute( "Name" ) == "Positionen" ).Remove();
+                saved.Save( file );
+
+                Ui.Answer( Item( form, "Layout laden" ).PerformClick, Ui.ChooseFile( file ) );
+                Assert.Equal( "Benutzerdefiniertes Layout geladen: " + file, Status( form, "Benutzerdefiniertes" ) );
+                var headers = Pivot( form ).Columns.Cast<DataGridViewColumn>().Select( c => c.HeaderText ).ToList();
+                Assert.Contains( "März | Umsatz", headers );
+                Assert.DoesNotContain( "März | Positionen", headers );
+                Directory.Delete( chosen, true );
+            }
+        }
+
+        [Fact]
+        public void PrintPreviewIsA4Landscape() { Scenario.Run( nameof( PrintPreviewScenario ) ); }
+
+        private static void PrintPreviewScenario()
+        {
+            using( var form = Start() ) {
+                Choose( form, "Umsatz pro Objekt", Period( "01.03.2026", "30.04.2026" ) );
+                PivotPageSettings page = null;
+                Ui.Answer( Item( form, "Drucken" ).PerformClick, preview => {
+                    page = ( (PivotPrintPreview) preview ).PageSettings;
+                    preview.Close();
+                } );
+                Assert.True( page.Landscape );
+                Assert.Equal( PaperKind.A4, page.PaperKind );
             }
         }
     }
