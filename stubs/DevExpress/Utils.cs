@@ -12,6 +12,17 @@ namespace DevExpress.Utils
 
     public enum Locations { Default, Top, Bottom, Left, Right }
 
+    /// <summary>
+    /// A list that designer code fills with AddRange.
+    /// </summary>
+    public class ItemCollection<T> : System.Collections.CollectionBase
+    {
+        public void AddRange( T[] items )
+        {
+            foreach( var item in items ) List.Add( item );
+        }
+    }
+
     public enum FormatType { None, Numeric, DateTime, Custom }
 
     /// <summary>

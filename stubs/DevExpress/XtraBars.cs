@@ -190,14 +190,6 @@ namespace DevExpress.XtraBars
         public BarItemPaintStyle PaintStyle { get; }
     }
 
-    public class LinksInfo : CollectionBase
-    {
-        public void AddRange( LinkPersistInfo[] links )
-        {
-            foreach( var link in links ) List.Add( link );
-        }
-    }
-
     public class OptionsBar
     {
         public bool AllowQuickCustomization { get; set; }
@@ -213,7 +205,7 @@ namespace DevExpress.XtraBars
         public int DockRow { get; set; }
         public BarDockStyle DockStyle { get; set; }
         public BarCanDockStyle CanDockStyle { get; set; }
-        public LinksInfo LinksPersistInfo { get; } = new LinksInfo();
+        public ItemCollection<LinkPersistInfo> LinksPersistInfo { get; } = new ItemCollection<LinkPersistInfo>();
         public OptionsBar OptionsBar { get; } = new OptionsBar();
 
         internal ToolStrip CreateStrip()
@@ -232,30 +224,6 @@ namespace DevExpress.XtraBars
     {
     }
 
-    public class BarItems : CollectionBase
-    {
-        public void AddRange( BarItem[] items )
-        {
-            foreach( var item in items ) List.Add( item );
-        }
-    }
-
-    public class Bars : CollectionBase
-    {
-        public void AddRange( Bar[] bars )
-        {
-            foreach( var bar in bars ) List.Add( bar );
-        }
-    }
-
-    public class RepositoryItemCollection : CollectionBase
-    {
-        public void AddRange( RepositoryItem[] items )
-        {
-            foreach( var item in items ) List.Add( item );
-        }
-    }
-
     /// <summary>
     /// Once initialised, shows each bar as a tool strip in the dock control of its side.
     /// </summary>
@@ -268,12 +236,12 @@ namespace DevExpress.XtraBars
             container.Add( this );
         }
 
-        public Bars Bars { get; } = new Bars();
+        public ItemCollection<Bar> Bars { get; } = new ItemCollection<Bar>();
         public List<BarDockControl> DockControls { get; } = new List<BarDockControl>();
         public Control Form { get; set; }
-        public BarItems Items { get; } = new BarItems();
+        public ItemCollection<BarItem> Items { get; } = new ItemCollection<BarItem>();
         public int MaxItemId { get; set; }
-        public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
+        public ItemCollection<RepositoryItem> RepositoryItems { get; } = new ItemCollection<RepositoryItem>();
         public Bar StatusBar { get; set; }
 
         public void BeginInit() { }

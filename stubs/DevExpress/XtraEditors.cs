@@ -121,14 +121,6 @@ namespace DevExpress.XtraEditors.Controls
         public ButtonPredefines Kind { get; }
     }
 
-    public class EditorButtonCollection : CollectionBase
-    {
-        public void AddRange( EditorButton[] buttons )
-        {
-            foreach( var button in buttons ) List.Add( button );
-        }
-    }
-
     /// <summary>
     /// The items of a ComboBoxEdit, kept in the combo box itself.
     /// </summary>
@@ -200,7 +192,7 @@ namespace DevExpress.XtraEditors.Repository
 
         public ComboBoxItemCollection Items { get; }
 
-        public EditorButtonCollection Buttons { get; } = new EditorButtonCollection();
+        public ItemCollection<EditorButton> Buttons { get; } = new ItemCollection<EditorButton>();
 
         public TextEditStyles TextEditStyle {
             get { return _textEditStyle; }

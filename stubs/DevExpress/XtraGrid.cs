@@ -41,7 +41,7 @@ namespace DevExpress.XtraGrid
             set { _mainView = value; if( value != null ) value.GridControl = this; }
         }
 
-        public ViewCollection ViewCollection { get; } = new ViewCollection();
+        public DevExpress.Utils.ItemCollection<BaseView> ViewCollection { get; } = new DevExpress.Utils.ItemCollection<BaseView>();
 
         public object MenuManager { get; set; }
 
@@ -53,13 +53,6 @@ namespace DevExpress.XtraGrid
         }
     }
 
-    public class ViewCollection : CollectionBase
-    {
-        public void AddRange( BaseView[] views )
-        {
-            foreach( var view in views ) List.Add( view );
-        }
-    }
 }
 
 namespace DevExpress.XtraGrid.Columns

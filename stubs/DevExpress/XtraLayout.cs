@@ -98,31 +98,15 @@ namespace DevExpress.XtraLayout
         public double Height { get; set; }
     }
 
-    public class DefinitionCollection<T> : CollectionBase
-    {
-        public void AddRange( T[] definitions )
-        {
-            foreach( var definition in definitions ) List.Add( definition );
-        }
-    }
-
     public class OptionsTableLayoutGroup
     {
-        public DefinitionCollection<ColumnDefinition> ColumnDefinitions { get; } = new DefinitionCollection<ColumnDefinition>();
-        public DefinitionCollection<RowDefinition> RowDefinitions { get; } = new DefinitionCollection<RowDefinition>();
-    }
-
-    public class LayoutItemCollection : CollectionBase
-    {
-        public void AddRange( BaseLayoutItem[] items )
-        {
-            foreach( var item in items ) List.Add( item );
-        }
+        public ItemCollection<ColumnDefinition> ColumnDefinitions { get; } = new ItemCollection<ColumnDefinition>();
+        public ItemCollection<RowDefinition> RowDefinitions { get; } = new ItemCollection<RowDefinition>();
     }
 
     public class LayoutControlGroup : BaseLayoutItem
     {
-        public LayoutItemCollection Items { get; } = new LayoutItemCollection();
+        public ItemCollection<BaseLayoutItem> Items { get; } = new ItemCollection<BaseLayoutItem>();
         public LayoutMode LayoutMode { get; set; }
         public OptionsTableLayoutGroup OptionsTableLayoutGroup { get; } = new OptionsTableLayoutGroup();
         public bool GroupBordersVisible { get; set; } = true;
