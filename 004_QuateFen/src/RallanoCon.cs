@@ -57,13 +57,13 @@ namespace QuateFen
         {
             using (var form = new Form { Text = caption, FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, MinimizeBox = false, MaximizeBox = false, ShowInTaskbar = false, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Padding = new Padding(10) })
             {
-                var picture = new PictureBox { Image = image, SizeMode = PictureBoxSizeMode.AutoSize, Location = new Point(10, 10) };
-                var label = new Label { Text = text, AutoSize = true, MaximumSize = new Size(600, 0), Location = new Point(image == null ? 10 : 20 + picture.Width, 10) };
-                var panel = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.RightToLeft, Location = new Point(10, Math.Max(label.Bottom, picture.Bottom) + 15) };
-                form.Controls.AddRange(new Control[] { picture, label, panel });
-                for (int i = buttons.Length - 1; i >= 0; i--)
-                    panel.Controls.Add(new Button { Text = ButtonText(buttons[i]), DialogResult = buttons[i] });
-                var chosen = (Button)panel.Controls[buttons.Length - 1 - defaultButton];
+                var picture = new PictureBox { Image = image, Size = image?.Size ?? Size.Empty, Location = new Point(10, 10) };
+                var label = new Label { Text = text, AutoSize = true, MaximumSize = new Size(600, 0), Location = new Point(picture.Right + 10, 10) };
+                form.Controls.AddRange(new Control[] { picture, label });
+                int top = Math.Max(label.Bottom, picture.Bottom) + 15;
+                for (int i = 0; i < buttons.Length; i++)
+                    form.Controls.Add(new Button { Text = ButtonText(buttons[i]), DialogResult = buttons[i], Location = new Point(label.Left + i * 85, top) });
+                var chosen = (Button)form.Controls[2 + defaultButton];
                 form.AcceptButton = chosen;
                 form.Shown += (s, e) => chosen.Focus();
                 return form.ShowDialog(owner);
