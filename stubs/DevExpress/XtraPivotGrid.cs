@@ -59,8 +59,6 @@ namespace DevExpress.XtraPivotGrid
             _owner = owner;
         }
 
-        public PivotGridField this[int index] { get { return (PivotGridField) List[index]; } }
-
         public void Add( PivotGridField field )
         {
             List.Add( field );
@@ -99,8 +97,6 @@ namespace DevExpress.XtraPivotGrid
         {
             _rows = rows.Select( r => new PivotDrillDownDataRow( r ) ).ToList();
         }
-
-        public int RowCount { get { return _rows.Count; } }
 
         public IEnumerator GetEnumerator()
         {
