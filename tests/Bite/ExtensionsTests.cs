@@ -93,6 +93,8 @@ namespace Tests.Bite
             Assert.Equal(new DateTime(2026, 10, 1), new DateTime(2026, 12, 13).FirstDateOfQuarter());
             Assert.Equal(new[] { new DateTime(2026, 1, 1), new DateTime(2026, 2, 1), new DateTime(2026, 3, 1) },
                 new DateTime(2026, 1, 15).MonthsIn(new DateTime(2026, 3, 2)));
+            Assert.Equal(new[] { new DateTime(2026, 1, 1), new DateTime(2026, 2, 1) },
+                new DateTime(2026, 1, 31, 10, 0, 0).MonthsIn(new DateTime(2026, 2, 5)));
             Assert.Equal(0.5m, new DateTime(2026, 1, 1).TotalMonths(new DateTime(2026, 1, 16)));
             Assert.True(DateEx.DatesOverlapping(new DateTime(2026, 1, 1), new DateTime(2026, 1, 10), new DateTime(2026, 1, 5), new DateTime(2026, 1, 20)));
             Assert.Throws<ArgumentException>(() => DateEx.GetMonthYearString(sunday, sunday.AddDays(-1)));

@@ -14,8 +14,11 @@ namespace Tests.Bite
         public void LogWritesThroughLog4NetIntoTheRollingFile()
         {
             var file = Path.Combine( Path.GetTempPath(), Guid.NewGuid() + ".log" );
-            Log.LoggerInstance = LoggerFactory.GetLogger( "4.5.6", null, LoggerFactory.Logger.log4net, file, "%-5level%property{version} %message %exception%newline" );
-            Log.Info( "Programm gestartet" );
+            Log.LoggerInstance = LoggerFactory.GetLogger( "4.5.6", null, LoggerFactory.Logger.log4net, file, "%-5level%property{version} %property{auftrag} %property{nutzer} %ndc %message %exception%newline" );
+            Log.GlobalVariablesContext.Set( "auftrag", "AU-42" );
+            Log.ThreadVariablesContext.Set( "nutzer", "anna" );
+            using( Log.NestedThreadVariablesContext.Push( "Import" ) )
+                Log.Info( "Programm gestartet" );
             Log.Warn( "Vorsicht" );
             Log.Error( "Fehlgeschlagen", new InvalidOperationException( "kaputt" ) );
             LoggerFactory.SetLogLevel( Level.Error );
@@ -24,9 +27,9 @@ namespace Tests.Bite
             LoggerFactory.GetLogger( Path.Combine( AppDomain.CurrentDomain.BaseDirectory, "TestLogs", "Tests.log" ) );
 
             var text = File.ReadAllText( file );
-            Assert.Contains( "INFO  v4.5.6 ", text );
-            Assert.Contains( "LogTests.cs(18) - LogWritesThroughLog4NetIntoTheRollingFile - Programm gestartet", text );
-            Assert.Contains( "WARN  v4.5.6", text );
+            Assert.Contains( "INFO  v4.5.6 AU-42 anna Import ", text );
+            Assert.Contains( "LogTests.cs(21) - LogWritesThroughLog4NetIntoTheRollingFile - Programm gestartet", text );
+            Assert.Contains( "WARN  v4.5.6 AU-42 anna (null) ", text );
             Assert.Contains( "Vorsicht", text );
             Assert.Contains( "Fehlgeschlagen System.InvalidOperationException: kaputt", text );
             Assert.DoesNotContain( "nicht geschrieben", text );

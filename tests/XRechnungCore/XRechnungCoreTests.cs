@@ -35,7 +35,7 @@ namespace Tests.XRechnungCore
             Assert.Contains( "Metallbau Beispiel GmbH", doc.HeaderDataSellerInfo() );
             Assert.Contains( "226", doc.HeaderDataTotalAmounts() );
             var additionals = doc.HeaderDataAdditionals();
-            foreach( var text in new[] { "BEST-2026-17", "Neubau Bauhof", "RE-2026-0815", "01.12.2026", "Zahlbar innerhalb 30 Tagen netto", "DE02120300000000202051", "Lieferung wie vereinbart" } )
+            foreach( var text in new[] { "Bestellnummer: BEST-2026-17", "Vertragsnummer: VERTRAG-2025-9", "Neubau Bauhof", "RE-2026-0815", "01.12.2026", "Zahlbar innerhalb 30 Tagen netto", "DE02120300000000202051", "Lieferung wie vereinbart" } )
                 Assert.Contains( text, additionals );
         }
 

@@ -240,7 +240,7 @@ namespace Bite.Extensions
             var list = new List<DateTime>();
             for (; p3 <= dt_to; p3 = p3.AddMonths(1).LastDateOfCurrentMonth())
             {
-                if ((dt_from <= p3.FirstDateOfCurrentMonth()) && (dt_to >= p3) || ((dt_to >= p3.FirstDateOfCurrentMonth()) && dt_from <= p3))
+                if ((dt_from <= p3.FirstDateOfCurrentMonth()) && (dt_to >= p3) || ((dt_to >= p3.FirstDateOfCurrentMonth()) && dt_from.Date <= p3))
                 {
                     list.Add(p3.FirstDateOfCurrentMonth());
                 }

@@ -369,9 +369,9 @@ namespace XRechnungCore
             var additionalsNode = doc.SelectSingleNode("/rsm:CrossIndustryInvoice/rsm:SupplyChainTradeTransaction/ram:ApplicableHeaderTradeAgreement/ram:BuyerOrderReferencedDocument", manager);
             if (additionalsNode != null)
             {
-                var contractReferenced = IsEmptyDefaultValue(additionalsNode, "ram:IssuerAssignedID", string.Empty);
+                var contractReferenced = IsEmptyDefaultValue(additionalsNode, "../ram:ContractReferencedDocument", "ram:IssuerAssignedID", string.Empty, manager);
                 var purchaseOrderReferenced = IsEmptyDefaultValue(additionalsNode, "ram:IssuerAssignedID", string.Empty);
-                xRechnungAdditionals = new XRechnungAdditionals(contractReferenced, purchaseOrderReferenced);
+                xRechnungAdditionals = new XRechnungAdditionals(purchaseOrderReferenced, contractReferenced);
             }
             return xRechnungAdditionals;
         }
