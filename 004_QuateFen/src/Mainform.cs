@@ -841,7 +841,7 @@ namespace QuateFen
                                     // The first search includes the employee. Only the first
                                     // matching billing key adds planned cost; iFert counts whether
                                     // one was used.
-                                    DataRow[] dt9AAK = dtAAK.Select("AAKKEY = '" + dr8["AAKKEY"] + "'" + " AND " + "SOBKEY = " + dr8["SOBKEY"] + " AND " + "SPEKEY = " + dr8["SPEKEY"] + " AND " + "AAK_VONDATUM >= '" + dr8["ESJ_DATUM"] + "' AND " + "(AAK_BISDATUM  <= '" + dr8["ESJ_DATUM"] + "' OR AAK_BISDATUM IS NULL)");
+                                    DataRow[] dt9AAK = dtAAK.Select("AAKKEY = '" + dr8["AAKKEY"] + "'" + " AND " + "SOBKEY = " + dr8["SOBKEY"] + " AND " + "SPEKEY = " + dr8["SPEKEY"] + " AND " + "AAK_VONDATUM <= '" + dr8["ESJ_DATUM"] + "' AND " + "(AAK_BISDATUM  >= '" + dr8["ESJ_DATUM"] + "' OR AAK_BISDATUM IS NULL)");
                                     int iFert = 0;
 
                                     foreach (DataRow dr10 in dt9AAK)
@@ -854,16 +854,16 @@ namespace QuateFen
                                             // 450 minutes at a rate of 20 gives 7.5 × 20 = 150.
                                             decimal iArbeitszeitDecimal = (decimal)iArbeitszeit / 60;
 
-                                            if (dtTBSSoll.ContainsKey(dr8["TBSKEY"].ToString() + ";" + dr8["SOBKEY"].ToString()) == false)
+                                            if (dtTBSSoll.ContainsKey(dtTBSSum[dr8["SOBKEY"].ToString()] + ";" + dr8["SOBKEY"].ToString()) == false)
                                             {
                                                 // A missing AAK_ID in dtAAZAAK gives null, the
                                                 // decimal cast throws, and the catch skips the whole
                                                 // timesheet.
-                                                dtTBSSoll.Add(dr8["TBSKEY"].ToString() + ";" + dr8["SOBKEY"].ToString(), iArbeitszeitDecimal * (decimal)dtAAZAAK[dr10["AAK_ID"].ToString()]);
+                                                dtTBSSoll.Add(dtTBSSum[dr8["SOBKEY"].ToString()] + ";" + dr8["SOBKEY"].ToString(), iArbeitszeitDecimal * (decimal)dtAAZAAK[dr10["AAK_ID"].ToString()]);
                                             }
                                             else
                                             {
-                                                dtTBSSoll[dr8["TBSKEY"].ToString() + ";" + dr8["SOBKEY"].ToString()] = (decimal)dtTBSSoll[dr8["TBSKEY"].ToString() + ";" + dr8["SOBKEY"].ToString()] + iArbeitszeitDecimal * (decimal)dtAAZAAK[dr10["AAK_ID"].ToString()];
+                                                dtTBSSoll[dtTBSSum[dr8["SOBKEY"].ToString()] + ";" + dr8["SOBKEY"].ToString()] = (decimal)dtTBSSoll[dtTBSSum[dr8["SOBKEY"].ToString()] + ";" + dr8["SOBKEY"].ToString()] + iArbeitszeitDecimal * (decimal)dtAAZAAK[dr10["AAK_ID"].ToString()];
                                             }
                                             iFert = iFert + 1;
                                         }
@@ -873,7 +873,7 @@ namespace QuateFen
                                     // without SPEKEY, and again only the first match is used.
                                     if (iFert == 0)
                                     {
-                                        DataRow[] dt11AAK = dtAAK.Select("AAKKEY = '" + dr8["AAKKEY"] + "'" + " AND " + "SOBKEY = " + dr8["SOBKEY"] + " AND " + "AAK_VONDATUM >= '" + dr8["ESJ_DATUM"] + "' AND " + "(AAK_BISDATUM  <= '" + dr8["ESJ_DATUM"] + "' OR AAK_BISDATUM IS NULL)");
+                                        DataRow[] dt11AAK = dtAAK.Select("AAKKEY = '" + dr8["AAKKEY"] + "'" + " AND " + "SOBKEY = " + dr8["SOBKEY"] + " AND " + "AAK_VONDATUM <= '" + dr8["ESJ_DATUM"] + "' AND " + "(AAK_BISDATUM  >= '" + dr8["ESJ_DATUM"] + "' OR AAK_BISDATUM IS NULL)");
                                         
                                         foreach (DataRow dr12 in dt11AAK)
                                         {
@@ -882,13 +882,13 @@ namespace QuateFen
                                                 int iArbeitszeit = int.Parse(dr8["ESJ_Arbeitszeit"].ToString());
                                                 decimal iArbeitszeitDecimal = (decimal)iArbeitszeit / 60;
 
-                                                if (dtTBSSoll.ContainsKey(dr8["TBSKEY"].ToString() + ";" + dr8["SOBKEY"].ToString()) == false)
+                                                if (dtTBSSoll.ContainsKey(dtTBSSum[dr8["SOBKEY"].ToString()] + ";" + dr8["SOBKEY"].ToString()) == false)
                                                 {
-                                                    dtTBSSoll.Add(dr8["TBSKEY"].ToString() + ";" + dr8["SOBKEY"].ToString(), iArbeitszeitDecimal * (decimal)dtAAZAAK[dr12["AAK_ID"].ToString()]);
+                                                    dtTBSSoll.Add(dtTBSSum[dr8["SOBKEY"].ToString()] + ";" + dr8["SOBKEY"].ToString(), iArbeitszeitDecimal * (decimal)dtAAZAAK[dr12["AAK_ID"].ToString()]);
                                                 }
                                                 else
                                                 {
-                                                    dtTBSSoll[dr8["TBSKEY"].ToString() + ";" + dr8["SOBKEY"].ToString()] = (decimal)dtTBSSoll[dr8["TBSKEY"].ToString() + ";" + dr8["SOBKEY"].ToString()] + iArbeitszeitDecimal * (decimal)dtAAZAAK[dr12["AAK_ID"].ToString()];
+                                                    dtTBSSoll[dtTBSSum[dr8["SOBKEY"].ToString()] + ";" + dr8["SOBKEY"].ToString()] = (decimal)dtTBSSoll[dtTBSSum[dr8["SOBKEY"].ToString()] + ";" + dr8["SOBKEY"].ToString()] + iArbeitszeitDecimal * (decimal)dtAAZAAK[dr12["AAK_ID"].ToString()];
                                                 }
                                                 iFert = iFert + 1;
                                             }

@@ -43,10 +43,10 @@ INSERT INTO ESJ VALUES
  (1,803,103,202,0,13,'GR','2026-04-02','1',120,1,10,0,12,0,2,'D',1,1,1,3,''),
  (1,804,0,0,0,11,'','2026-04-06','1',480,0,0,0,0,0,1,'',1,1,1,4,'U'),
  (1,805,103,202,0,13,'','2026-04-07','1',240,0,0,0,0,0,2,'',1,1,1,5,'K');
--- the rating of timesheet 802 and the billing key with its customer rate
+-- the rating of timesheet 802 and the billing keys with their customer rates (key 901 for timesheet 803, which has no order of its own)
 INSERT INTO BFA VALUES (1,802,101,'2026-03-16',20.00,'H',0,300,0);
-INSERT INTO AAK VALUES (1,1,0,0,900,'UR',101,11,'2026-01-01',NULL,'A','');
-INSERT INTO AAZ VALUES (1,900,'UR','2026-01-01',25.00,1,101);
+INSERT INTO AAK VALUES (1,1,0,0,900,'UR',101,11,'2026-01-01',NULL,'A',''), (1,1,0,0,901,'GR',103,13,'2026-01-01','2026-12-31','A','');
+INSERT INTO AAZ VALUES (1,900,'UR','2026-01-01',25.00,1,101), (1,901,'GR','2026-01-01',40.00,1,103);
 
 -- target hours: Monday to Friday, 8 hours a day (parameter 803), the calendar of 2026 with two
 -- holidays, object target minutes, assignments of employees to objects

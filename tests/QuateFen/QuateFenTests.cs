@@ -125,7 +125,7 @@ namespace Tests.QuateFen
                 var shown = new List<string>();
                 var messages = Choose( form, "Umsatz pro Objekt", Period( "", "31.12." + year, shown ), null, Period( "31.02." + year, "31.12." + year ), null,
                     Period( "01.05.2026", "01.03.2026" ), null, Period( "01.03.2026", "30.04.2026" ) );
-                // Mono's masked box gives its literals for an empty date, so it counts as invalid.
+                // A masked box gives its literals ("  .  .") for an empty date, so it counts as invalid.
                 Assert.Equal( new[] { "Zeitraum wählen", "Das eingegebene Von-Datum ist nicht gültig.", "Zeitraum wählen", "Das eingegebene Von-Datum ist nicht gültig.",
                     "Zeitraum wählen", "Das Bis-Datum muss größer als das Von-Datum sein", "Zeitraum wählen" }, messages );
                 Assert.Equal( "01.01." + year + " - 31.12." + year, shown.Single() );
@@ -196,6 +196,7 @@ namespace Tests.QuateFen
                 Assert.Equal( "100,00", Cell( form, "Bewertet", "BS Stadt 2026", "Rathaus" ) );
                 Assert.Equal( "200,00", Cell( form, "Geplant", "BS Stadt 2026", "Rathaus" ) );
                 Assert.Equal( "90,00", Cell( form, "ungebucht", "BS Klinik 2026", "Klinik Süd" ) );
+                Assert.Equal( "80,00", Cell( form, "Geplant", "BS Klinik 2026", "Klinik Süd" ) );
                 Assert.Equal( "410,00", Cell( form, "Differenz Gesamt", "BS Klinik 2026", "Klinik Süd" ) );
 
                 Choose( form, "Lohnabrechnung gesamt mit Sollstunden", Period( "01.03.2026", "30.04.2026" ) );
