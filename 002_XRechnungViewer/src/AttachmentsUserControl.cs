@@ -52,10 +52,14 @@ namespace XRechnung.Viewer
         /// </summary>
         public string TempFolderPath { get; set; }
 
+        /// <summary>
+        /// A list set here belongs to a newly read invoice, so it starts without changes.
+        /// </summary>
         public List<XRechnungAttachment> XRechnungAttachments {
             get { return _xRechnungAttachments; }
             set {
                 _xRechnungAttachments = value;
+                IsDirty = false;
                 ShowAttachments();
             }
         }

@@ -29,7 +29,7 @@ namespace XRechnung.Viewer
 			// before Explorer opens the log folder.
 			Process.Start(new ProcessStartInfo
 			{
-				Arguments = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\SynoLio\\XRechnungsViewerLogs",
+				Arguments = "\"" + Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\SynoLio\\XRechnungsViewerLogs\"",
 				FileName = "explorer.exe"
 			});
 		}

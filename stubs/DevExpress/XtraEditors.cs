@@ -59,6 +59,16 @@ namespace DevExpress.XtraEditors
             get { return _autoSizeMode; }
             set { _autoSizeMode = value; AutoSize = value != LabelAutoSizeMode.None; }
         }
+
+        /// <summary>
+        /// Draws the text clipped to the bounds, also where the label is lower than a line of its
+        /// text, where Mono's Label draws nothing.
+        /// </summary>
+        protected override void OnPaint( PaintEventArgs e )
+        {
+            using( var brush = new SolidBrush( ForeColor ) )
+                e.Graphics.DrawString( Text, Font, brush, Padding.Left, Padding.Top );
+        }
     }
 
     public class MemoEdit : TextBox

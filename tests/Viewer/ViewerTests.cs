@@ -116,7 +116,7 @@ namespace Tests.Viewer
                     File.Delete( ExplorerLog );
                     var shown = Ui.Answer( Ui.FindText<Button>( viewer, "Fehler Information" ).PerformClick );
                     Assert.StartsWith( "Ihre XRechnungs-Datei konnte nicht ausgelesen werden", shown.Single() );
-                    WaitForFile( ExplorerLog, "SynoLio" );
+                    WaitForFile( ExplorerLog, "öffnet: " + Environment.GetFolderPath( Environment.SpecialFolder.LocalApplicationData ) + @"\SynoLio\XRechnungsViewerLogs" + Environment.NewLine );
                 }
             } );
         }
@@ -201,6 +201,9 @@ namespace Tests.Viewer
                     Ui.FindText<Button>( viewer, "Anlage entfernen" ).PerformClick();
                     Assert.Equal( "Foto", grid.Rows[0].Cells[0].Value );
                     save.PerformClick();
+                    Assert.False( save.Enabled );
+                    Ui.Answer( add.PerformClick, Ui.ChooseFile( picture ) );
+                    Drop( viewer, CopyOfInvoice() );
                     Assert.False( save.Enabled );
 
                     var saved = new XRechnungXmlReader( file ).ReadXRechnungFromXML().AttachmentsLst().Single();
