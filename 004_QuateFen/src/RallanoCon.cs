@@ -35,18 +35,12 @@ namespace QuateFen
             return dataTable;
         }
 
+        /// <summary>
+        /// The program asks with OK and Nein only.
+        /// </summary>
         private static string ButtonText(DialogResult result)
         {
-            switch (result)
-            {
-                case DialogResult.Yes: return "Ja";
-                case DialogResult.No: return "Nein";
-                case DialogResult.Cancel: return "Abbrechen";
-                case DialogResult.Abort: return "Abbrechen";
-                case DialogResult.Retry: return "Wiederholen";
-                case DialogResult.Ignore: return "Ignorieren";
-                default: return "OK";
-            }
+            return result == DialogResult.No ? "Nein" : "OK";
         }
 
         /// <summary>

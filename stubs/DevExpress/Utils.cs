@@ -23,7 +23,7 @@ namespace DevExpress.Utils
         }
     }
 
-    public enum FormatType { None, Numeric, DateTime, Custom }
+    public enum FormatType { None, DateTime, Custom }
 
     /// <summary>
     /// How a value is turned into text: FormatString applies unless FormatType is None.

@@ -41,11 +41,11 @@ namespace DevExpress.LookAndFeel
 
 namespace DevExpress.XtraBars
 {
-    public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
-    public enum BarCanDockStyle { All, Left, Top, Right, Bottom, Floating, Standalone }
-    public enum BarLinkUserDefines { None, Caption, PaintStyle, Width }
-    public enum BarItemPaintStyle { Standard, Caption, CaptionInMenu, CaptionGlyph }
-    public enum BarItemLinkAlignment { Default, Left, Right }
+    public enum BarDockStyle { None, Left, Top, Right, Bottom }
+    public enum BarCanDockStyle { All, Bottom }
+    public enum BarLinkUserDefines { None, PaintStyle }
+    public enum BarItemPaintStyle { Standard, CaptionGlyph }
+    public enum BarItemLinkAlignment { Default, Right }
 
     public class ItemClickEventArgs : EventArgs
     {

@@ -41,7 +41,7 @@ namespace DevExpress.XtraEditors
         public SimpleButtonImageOptions ImageOptions { get; }
     }
 
-    public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
+    public enum LabelAutoSizeMode { Default, None }
 
     public class LabelControl : Label
     {
@@ -115,11 +115,11 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
+    public enum BorderStyles { Default, Simple, Office2003 }
 
-    public enum ButtonPredefines { Combo, Ellipsis, DropDown }
+    public enum ButtonPredefines { Combo }
 
-    public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
+    public enum TextEditStyles { Standard, HideTextEditor }
 
     public class EditorButton
     {

@@ -116,5 +116,5 @@ namespace DevExpress.XtraLayout
 
 namespace DevExpress.XtraLayout.Utils
 {
-    public enum LayoutMode { Regular, Flow, Table }
+    public enum LayoutMode { Regular, Table }
 }

@@ -17,13 +17,13 @@ using DevExpress.Utils;
 
 namespace DevExpress.Data.PivotGrid
 {
-    public enum PivotSummaryType { Sum, Count, Average, Max, Min, Custom }
+    public enum PivotSummaryType { Sum, Count, Custom }
 }
 
 namespace DevExpress.XtraPivotGrid
 {
     public enum PivotArea { RowArea, ColumnArea, FilterArea, DataArea }
-    public enum PivotGroupInterval { Default, Date, DateDay, DateDayOfWeek, DateDayOfYear, DateWeekOfMonth, DateWeekOfYear, DateMonth, DateQuarter, DateYear, YearAge, MonthAge, WeekAge, DayAge, Alphabetical, Numeric, Hour, Custom }
+    public enum PivotGroupInterval { Default, DateDayOfWeek, DateMonth, DateQuarter, DateYear, Alphabetical, Numeric, Custom }
     public enum PivotSortOrder { Ascending, Descending }
     public enum PivotGridScrolling { Control, CellsArea }
 
