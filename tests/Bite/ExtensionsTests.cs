@@ -43,6 +43,12 @@ namespace Tests.Bite
             Assert.Equal(DateTime.MinValue, read[1].Date);
             Assert.Equal("Bert", read[1].Name);
             Assert.Contains("2026-01-31;Anna", lines.ToCsv(";", v => v is DateTime d ? d.ToString("yyyy-MM-dd") : v.ToString()));
+
+            // a cell holding the separator or quotes is quoted and read back whole; an empty header cell keeps the columns in place
+            var quoted = new[] { new CsvLine { Name = "Meier; \"Anna\"" } }.ToCsv(";", disableHeader: true);
+            Assert.Equal(";\"Meier; \"\"Anna\"\"\"" + Environment.NewLine, quoted);
+            Assert.Equal("Meier; \"Anna\"", ("Datum;Name" + Environment.NewLine + quoted).ModelsFromCsv<CsvLine>(";", new[] { new DateTimeValueReader("dd.MM.yyyy") }, "\"").Single().Name);
+            Assert.Equal(new DateTime(2026, 1, 31), ("Name;;Datum" + Environment.NewLine + "Anna;x;31.01.2026").ModelsFromCsv<CsvLine>(";", new[] { new DateTimeValueReader("dd.MM.yyyy") }).Single().Date);
         }
 
         [Fact]
@@ -72,6 +78,9 @@ namespace Tests.Bite
             row.CopyFrom(source.Rows.Add(1, "neu"));
             Assert.Equal("neu", row["name"]);
             Assert.Equal("bleibt", row["extra"]);
+            target.AcceptChanges();
+            row.Delete();
+            Assert.Equal("neu", row.oldCellValue("name"));
 
             var file = Path.GetTempFileName();
             File.WriteAllText(file, "Inhalt");
@@ -98,6 +107,7 @@ namespace Tests.Bite
             Assert.Equal(0.5m, new DateTime(2026, 1, 1).TotalMonths(new DateTime(2026, 1, 16)));
             Assert.True(DateEx.DatesOverlapping(new DateTime(2026, 1, 1), new DateTime(2026, 1, 10), new DateTime(2026, 1, 5), new DateTime(2026, 1, 20)));
             Assert.Throws<ArgumentException>(() => DateEx.GetMonthYearString(sunday, sunday.AddDays(-1)));
+            Assert.Equal("20261213", sunday.GetDateSortString());
         }
 
         [Fact]
@@ -132,6 +142,7 @@ namespace Tests.Bite
             SessionData.DBParameters = new Dictionary<string, string> { { "Farbe", "blau" } };
             Assert.Equal("blau", SessionData.GetParameterString("Farbe", "rot"));
             Assert.Equal("rot", SessionData.GetParameterString("Fehlt", "rot"));
+            SessionData.RefreshBackgroundImage();
         }
 
         [Fact]

@@ -21,6 +21,7 @@ namespace Tests.Bite
                 Log.Info( "Programm gestartet" );
             Log.Warn( "Vorsicht" );
             Log.Error( "Fehlgeschlagen", new InvalidOperationException( "kaputt" ) );
+            Log.Info( "Hinweis", new TimeoutException( "langsam" ) );
             LoggerFactory.SetLogLevel( Level.Error );
             Log.Info( "nicht geschrieben" );
             LoggerFactory.SetLogLevel( Level.Info );
@@ -33,6 +34,7 @@ namespace Tests.Bite
             Assert.Contains( "Vorsicht", text );
             Assert.Contains( "Fehlgeschlagen System.InvalidOperationException: kaputt", text );
             Assert.DoesNotContain( "nicht geschrieben", text );
+            Assert.Contains( "Hinweis System.TimeoutException: langsam", text );
         }
     }
 }

@@ -3,9 +3,12 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Linq;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using Bite.FrameworkMVP.CRUD;
 using Bite.FrameworkMVP.Infrastructure;
 using Bite.FrameworkMVP.MVP;
+using Ralrorio.Common.Database;
 using Xunit;
 
 namespace Tests.Bite
@@ -47,6 +50,8 @@ namespace Tests.Bite
             CurrentCRUD = _crudCollection.FirstOrDefault();
         }
 
+        public void UseDatabase( IFDatabase database ) { _database = database; }
+
         protected override void Insert( Person model )
         {
             model.Id = _crudCollection.Count == 0 ? 1 : _crudCollection.Max( p => p.Id ) + 1;
@@ -58,6 +63,21 @@ namespace Tests.Bite
         {
             base.Update( model );
             Repository.InsertOrUpdate( model );
+        }
+    }
+
+    /// <summary>
+    /// A database that only notes whether it was disposed.
+    /// </summary>
+    public class DatabaseProxy : RealProxy
+    {
+        public bool Disposed;
+        public DatabaseProxy() : base( typeof( IFDatabase ) ) { }
+        public override IMessage Invoke( IMessage msg )
+        {
+            var call = (IMethodCallMessage) msg;
+            Disposed |= call.MethodName == "Dispose";
+            return new ReturnMessage( null, null, 0, call.LogicalCallContext, call );
         }
     }
 
@@ -84,6 +104,10 @@ namespace Tests.Bite
             Assert.Equal( "11100", Flags( actions ) );
             Assert.Equal( new[] { "Anna", "Bert" }, presenter.CRUDCollection.Select( p => p.Name ) );
             Assert.Equal( 2, presenter.CurrentCRUD.Id );
+            presenter.CurrentCRUD.Name = "Berta";     // saved again after its insert: an update
+            actions.SaveCommand.Execute();
+            Assert.Equal( "Berta", PersonRepository.Stored[2] );
+            Assert.Equal( 2, presenter.CRUDCollection.Count );
 
             presenter.CurrentCRUD = presenter.CRUDCollection[0];
             presenter.CurrentCRUD.Name = "Anne";
@@ -100,7 +124,7 @@ namespace Tests.Bite
             presenter.CurrentCRUD = presenter.CRUDCollection[1];
             actions.CreateCommand.Execute();
             actions.CancelCommand.Execute();
-            Assert.Equal( "Bert", presenter.CurrentCRUD.Name );
+            Assert.Equal( "Berta", presenter.CurrentCRUD.Name );
             Assert.Equal( 3, presenter.CRUDCollection.Count );
             Assert.Equal( "11100", Flags( actions ) );
 
@@ -108,6 +132,11 @@ namespace Tests.Bite
             actions.DeleteCommand.Execute();
             Assert.Equal( new[] { 1, 2 }, presenter.CRUDCollection.Select( p => p.Id ) );
             Assert.Equal( 2, presenter.CurrentCRUD.Id );
+
+            var database = new DatabaseProxy();
+            presenter.UseDatabase( (IFDatabase) database.GetTransparentProxy() );
+            using( presenter ) { }
+            Assert.True( database.Disposed );
         }
 
         [Fact]

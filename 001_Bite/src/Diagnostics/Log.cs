@@ -658,10 +658,9 @@ namespace Bite.Diagnostics
         /// <param name="formatProvider">An object that supplies culture-specific formatting information.</param>
         /// <param name="format">The format of the message to log.</param>
         /// <param name="args">An <see cref="object"/> array containing zero or more objects to format.</param>
-        public void FatalFormat(IFormatProvider formatProvider, string format, params object[] args)
+        public static void FatalFormat(IFormatProvider formatProvider, string format, params object[] args)
         {
-            // Declared without static, so it is reached through an instance of Log. It still
-            // writes to the shared static logger.
+            // No caller prefix. Formatting uses the given provider.
             LoggerInstance.FatalFormat(formatProvider, format, args);
         }
 
@@ -697,10 +696,9 @@ namespace Bite.Diagnostics
         /// </summary>
         /// <param name="message">The message to log.</param>
         /// <param name="exception">The exception to log, including its stack trace.</param>
-        public void Info(object message, Exception exception, [CallerMemberName]string methodname = "", [CallerFilePath]string filename = "", [CallerLineNumber]int linenumber = 0)
+        public static void Info(object message, Exception exception, [CallerMemberName]string methodname = "", [CallerFilePath]string filename = "", [CallerLineNumber]int linenumber = 0)
         {
-            // Declared without static, so it is reached through an instance of Log. The prefix and
-            // the shared logger are the same as in the static overloads.
+            // Same caller prefix as the other message overloads; the exception goes separately.
             LoggerInstance.Info($"{ExtractFilename(filename)}({linenumber}) - {methodname} - {message}", exception);
         }
 

@@ -37,10 +37,6 @@ namespace Bite.Extensions
         {
             int retValue;
             if(value == null || !int.TryParse(value.ToString(), out retValue))
-                retValue = -1;
-            // A parsed value of -1 cannot be told apart from a failure, so it also returns
-            // FallbackValue.
-            if(retValue == -1)
                 return FallbackValue;
             return retValue;
         }
@@ -121,9 +117,6 @@ namespace Bite.Extensions
         {
             decimal retValue;
             if (value == null || !decimal.TryParse(value.ToString(), out retValue))
-                retValue = -1;
-            // A real -1 also gives FallbackValue.
-            if (retValue == -1)
                 return FallbackValue;
             return retValue;
         }
@@ -209,9 +202,9 @@ namespace Bite.Extensions
         /// <returns></returns>
         public static string ReplaceIllegalCharsFromFileName(this string filename, string additionalInvalidChars = "")
         {
-            // additionalInvalidChars goes inside a regex character class, so ], \ and ^ there
-            // change the pattern.
-            Regex r = new Regex("[\\\\/:*?\"<>|" + additionalInvalidChars + "]");
+            // Each additional char goes into the character class as its \u code, so ], \ and ^
+            // stay plain chars.
+            Regex r = new Regex("[\\\\/:*?\"<>|" + string.Concat(additionalInvalidChars.Select(c => "\\u" + ((int)c).ToString("x4"))) + "]");
             var result = r.Replace(filename, "_");
             return result;
         }
@@ -227,15 +220,15 @@ namespace Bite.Extensions
             if (!row.Table.Columns.Contains(columnName)) throw new Exception(String.Format("Column {0} doesn't exist in table!", columnName));
             System.Data.DataColumn column = row.Table.Columns[columnName];
 
-            // New rows have no Original version and detached rows have no Current version; both
-            // return the default value.
+            // New rows have no Original version and return the default value; deleted rows have
+            // no Current version and return the Original one.
             if (!row.HasVersion(DataRowVersion.Original))
             {
                 return row[column];
             }
             if (!row.HasVersion(DataRowVersion.Current))
             {
-                return row[column];
+                return row[column, DataRowVersion.Original];
             }
             return row[column, DataRowVersion.Original];
         }
@@ -294,11 +287,12 @@ namespace Bite.Extensions
 
         public static byte[] imageToByteArray(this System.Drawing.Image imageIn)
         {
-            // The stream is not disposed; ToArray copies the bytes out first.
-            Bitmap bmp = new Bitmap(imageIn);
-            MemoryStream ms = new MemoryStream();
-            bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
-            return ms.ToArray();
+            using (Bitmap bmp = new Bitmap(imageIn))
+            using (MemoryStream ms = new MemoryStream())
+            {
+                bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
+                return ms.ToArray();
+            }
         }
 
         public static bool ToBool(this object value, bool FallbackValue = false)

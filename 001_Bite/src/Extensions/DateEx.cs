@@ -326,7 +326,7 @@ namespace Bite.Extensions
         }
         public static string GetDateSortString(this DateTime date)
         {
-            return date.ToString("yyyydd0:MM");
+            return date.ToString("yyyyMMdd");
         }
 
         public static string GetHoursMinutes(this DateTime date)

@@ -25,16 +25,15 @@ namespace Bite.Extensions.CSV
         {
             var t_type = typeof(T);
             var properties = t_type.GetProperties().Where(x => !x.GetCustomAttributes(typeof(CSVIgnoreAttribute), false).Any()).ToArray();
-            // Lines are split on Environment.NewLine and empty lines are dropped. The first
-            // remaining line must be the header.
-            var lines = csv.Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+            // Lines are split on Windows and Unix line breaks and empty lines are dropped. The
+            // first remaining line must be the header.
+            var lines = csv.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
 
-            var columns = lines[0].Split(new string[] { separator }, StringSplitOptions.RemoveEmptyEntries);
+            var columns = lines[0].Split(new string[] { separator }, StringSplitOptions.None);
             // Every property that is not ignored needs a CSVColumnAttribute, or First() throws. A
-            // name missing from the header gives index -1, and two missing names produce a
-            // duplicate key that makes ToDictionary throw.
+            // property whose name is missing from the header is not read.
             var csvIndexToProperty = properties.Select(x => new KeyValuePair<int, PropertyInfo>(
-                    Array.IndexOf(columns, (x.GetCustomAttributes(typeof(CSVColumnAttribute), false).First() as CSVColumnAttribute).Name), x)).ToDictionary(x => x.Key, x => x.Value);
+                    Array.IndexOf(columns, (x.GetCustomAttributes(typeof(CSVColumnAttribute), false).First() as CSVColumnAttribute).Name), x)).Where(x => x.Key >= 0).ToDictionary(x => x.Key, x => x.Value);
 
             List<T> list = new List<T>();
             for (int i = 1; i < lines.Length; i++)
@@ -46,11 +45,12 @@ namespace Bite.Extensions.CSV
         public static T GetModel<T>(string[] line, string separator, string dataQuotation, Dictionary<int, PropertyInfo> propertiesToCSVIndexes, IEnumerable<ICellValueReader> valueReaders = null)
         {
             // The first character of the separator is trimmed from both ends of every cell, and
-            // then the quote character is trimmed as well. Both must be single characters for
-            // Convert.ToChar.
+            // then the quote character is trimmed as well; a doubled quote inside stands for one.
+            // Both must be single characters for Convert.ToChar.
             line = line.Select(x => x.Trim(Convert.ToChar(separator))).ToArray();
             if (!string.IsNullOrWhiteSpace(dataQuotation))
-                line = line.Select(x => x.Trim(Convert.ToChar(dataQuotation))).ToArray();
+                line = line.Select(x => x.Length > 1 && x.StartsWith(dataQuotation) && x.EndsWith(dataQuotation)
+                    ? x.Substring(1, x.Length - 2).Replace(dataQuotation + dataQuotation, dataQuotation) : x.Trim(Convert.ToChar(dataQuotation))).ToArray();
 
             T csvObj = Activator.CreateInstance<T>();
             foreach (var i in propertiesToCSVIndexes.Keys)
@@ -88,12 +88,16 @@ namespace Bite.Extensions.CSV
 
                 var posEnd = line.IndexOf(separator, posStart + 1);
                 if (posEnd == -1) posEnd = line.Length;
-                // When a segment contains the quote, the cell ends just after the next quote
-                // character; a separator inside quotes is kept only if no quote appears before the
-                // closing one.
+                // When a cell starts with the quote, it ends just after the closing quote; a
+                // doubled quote inside does not close it, and a separator inside is kept.
                 if (!string.IsNullOrWhiteSpace(dataQuotation))
-                    if (line.Substring(posStart, posEnd - posStart).Contains(dataQuotation))
-                        posEnd = line.IndexOf(dataQuotation, posStart + 1) + 1;
+                    if (line.Substring(posStart, posEnd - posStart).StartsWith(dataQuotation))
+                    {
+                        posEnd = line.IndexOf(dataQuotation, posStart + 1);
+                        while (posEnd > 0 && string.CompareOrdinal(line, posEnd + 1, dataQuotation, 0, dataQuotation.Length) == 0)
+                            posEnd = line.IndexOf(dataQuotation, posEnd + 2);
+                        posEnd = posEnd + 1;
+                    }
                 list.Add(line.Substring(posStart, posEnd - posStart));
                 position = posEnd + 1;
             }
@@ -158,13 +162,18 @@ namespace Bite.Extensions.CSV
                 {
                     if (formatCellValue != null)
                         value = formatCellValue(value);
-                    linie.Append(value.ToString());
+                    // A text holding the separator, a quote or a line break is quoted, its quotes
+                    // doubled.
+                    var text = value.ToString();
+                    if (text.Contains(separator) || text.IndexOfAny(new[] { '"', '\r', '\n' }) >= 0)
+                        text = "\"" + text.Replace("\"", "\"\"") + "\"";
+                    linie.Append(text);
                 }
                 linie.Append(separator);
             }
-            // Removes the trailing separator. This removes one character only, so longer
-            // separators leave a remainder. Null values become empty cells.
-            linie.Remove(linie.Length - 1, 1);
+            // Removes the trailing separator. Null values become empty cells.
+            if (properties.Length > 0)
+                linie.Remove(linie.Length - separator.Length, separator.Length);
             return linie.ToString();
         }
     }

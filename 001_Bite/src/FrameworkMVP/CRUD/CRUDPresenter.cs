@@ -169,6 +169,8 @@ namespace Bite.FrameworkMVP.CRUD
                 Insert( CurrentCRUD );
             else
                 Update( CurrentCRUD );
+            // Once inserted, the record is saved again by Update.
+            _isNew = false;
             _actions.IsInNormalState = true;
         }
 
@@ -176,8 +178,9 @@ namespace Bite.FrameworkMVP.CRUD
         {
             Delete( CurrentCRUD );
             // Goes back to the previous record, which may be the one just deleted if no other
-            // record was selected in between.
+            // record was selected in between. The deleted record is not kept as the previous one.
             CurrentCRUD = _lastCrud;
+            _lastCrud = CurrentCRUD;
             _actions.IsInNormalState = true;
 
             // With nothing left to show, Delete stays off even though the normal state turned it
@@ -317,7 +320,7 @@ namespace Bite.FrameworkMVP.CRUD
         /// <summary>
         /// Disposes the presenter's database before the base class.
         /// </summary>
-        public void Dispose()
+        public override void Dispose()
         {
             if( _database != null )
                 _database.Dispose();

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
@@ -11,6 +12,12 @@ namespace Bite.FrameworkMVP.Exstensions
     /// </summary>
     public static class XmlExtensions
     {
+        /// <summary>
+        /// Serializers built with extra types, by type and extra types: the framework caches only
+        /// those built from the type alone, and each new one builds an assembly of its own.
+        /// </summary>
+        private static readonly System.Collections.Generic.Dictionary<string, XmlSerializer> _serializers = new System.Collections.Generic.Dictionary<string, XmlSerializer>();
+
         /// <summary>
         /// Deserialize a XML from file to an Object 
         /// </summary>
@@ -47,7 +54,14 @@ namespace Bite.FrameworkMVP.Exstensions
 
 
             // Extra types let the serializer handle derived types that are only known at run time.
-            System.Xml.Serialization.XmlSerializer lxmlSerializer = types == null ? new System.Xml.Serialization.XmlSerializer(typeof(T)) : new System.Xml.Serialization.XmlSerializer(typeof(T), types);
+            System.Xml.Serialization.XmlSerializer lxmlSerializer = types == null ? new System.Xml.Serialization.XmlSerializer(typeof(T)) : null;
+            if( lxmlSerializer == null ) {
+                string key = string.Join( "|", new[] { typeof(T) }.Concat( types ).Select( t => t.AssemblyQualifiedName ) );
+                lock( _serializers ) {
+                    if( !_serializers.TryGetValue( key, out lxmlSerializer ) )
+                        _serializers.Add( key, lxmlSerializer = new System.Xml.Serialization.XmlSerializer(typeof(T), types) );
+                }
+            }
 
             // Only the prefixes in namespacesDic are written; with no dictionary the serializer
             // adds its default prefixes.
@@ -70,7 +84,9 @@ namespace Bite.FrameworkMVP.Exstensions
                     //workaround for fidutil.exe
                     //replace utf-16 encoding with utf-8 as it is sometimes asking to add encoding 
                     //and adding encoding afterwards isn't working when encoding is already there
-                    var encoded = utf16.Replace("utf-16", "UTF-8");
+                    //only the declaration is changed, not the values behind it
+                    var declarationEnd = utf16.IndexOf("?>") + 1;
+                    var encoded = utf16.Substring(0, declarationEnd).Replace("utf-16", "UTF-8") + utf16.Substring(declarationEnd);
 
                     return encoded;
                 }

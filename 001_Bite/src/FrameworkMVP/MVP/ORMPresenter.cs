@@ -51,7 +51,7 @@ namespace Bite.FrameworkMVP.MVP
             return GetInterfaceImplementation<IFDatabase>();
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             if( Repository != null )
                 Repository.Dispose();

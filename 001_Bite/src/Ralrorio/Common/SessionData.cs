@@ -25,8 +25,8 @@ namespace Ralrorio.Common
         public static void RefreshBackgroundImage()
         {
             // Raises OrgChange with null sender and null arguments, so handlers must not rely on
-            // either.
-            OrgChange(null, null);
+            // either; with no handler nothing happens.
+            OrgChange?.Invoke(null, null);
         }
 
         public static bool AfterSuspension
