@@ -28,7 +28,7 @@ namespace XRechnung.Core
             // rsm, ram and udt cover the root, aggregate and basic data types of a Cross Industry
             // Invoice document.
             xmlNamespaceManager.AddNamespace("rsm", "urn:un:unece:uncefact:data:standard:CrossIndustryInvoice:100");
-            xmlNamespaceManager.AddNamespace("qdt", "urn:un:unece:uncefact:data:standard:QualifiedDataType:10");
+            xmlNamespaceManager.AddNamespace("qdt", "urn:un:unece:uncefact:data:standard:QualifiedDataType:100");
             xmlNamespaceManager.AddNamespace("ram", "urn:un:unece:uncefact:data:standard:ReusableAggregateBusinessInformationEntity:100");
             xmlNamespaceManager.AddNamespace("xs", "http://www.w3.org/2001/XMLSchema");
             xmlNamespaceManager.AddNamespace("udt", "urn:un:unece:uncefact:data:standard:UnqualifiedDataType:100");
