@@ -229,7 +229,8 @@ namespace XRechnung.Viewer
             {
                 hideValidationElementsPanel.Visible = false;
             });
-
+            // Each run starts without the previous run's message.
+            _validationErrorMsg = null;
 
             CreateTempFoldersBasedOnTimeSpan();
             var executableCmdPath = _applicationRunTimePath + "\\validateXRechnungScript\\ValidateXRechnungSilent.cmd";
@@ -244,7 +245,7 @@ namespace XRechnung.Viewer
 
                 processStartInfo.RedirectStandardError = true;
 
-                var process = Process.Start(processStartInfo);
+                using var process = Process.Start(processStartInfo);
 
                 var outputData = new StringBuilder();
                 // Both streams are drained asynchronously so a full pipe cannot stall the script.
@@ -277,6 +278,7 @@ namespace XRechnung.Viewer
             catch (Exception e)
             {
                 Bite.Diagnostics.Log.Error(e);
+                _validationErrorMsg = "Validierungsskript fehlgeschlagen" + Environment.NewLine + Environment.NewLine + e.ToString();
                 return XRechnungSilenceValidationResult.ValidationScriptFailed;
             }
         }
@@ -339,13 +341,13 @@ namespace XRechnung.Viewer
             {
 
 
-                // The hint naming the document's version appears only when major, minor and build
-                // all differ. For example, 2.3.1 against 3.0.2 shows the hint, but 2.3.1 against
-                // 3.0.1 shows the plain error.
+                // The hint naming the document's version appears when major, minor or build
+                // differ. For example, 2.3.1 against 2.3.0 shows the hint, but 2.3.1 against
+                // 2.3.1 shows the plain error.
                 var version = new XRechnungValidationSelector().GetVersionOfValidationConfigEnum(DocumentValidationVersion);
 
-                labelValidationResult.Text = version.Major != _currentSelectedValidationVersion.Major &&
-                                             version.Minor != _currentSelectedValidationVersion.Minor &&
+                labelValidationResult.Text = version.Major != _currentSelectedValidationVersion.Major ||
+                                             version.Minor != _currentSelectedValidationVersion.Minor ||
                                              version.Build != _currentSelectedValidationVersion.Build
                     ? $"Ihre XRechnung ist Konform mit Version: {version}, bitte ändern Sie die Validierung."
                     : "XRechnung Format der XML ist falsch";

@@ -37,9 +37,14 @@ namespace XRechnung.Viewer
 
         private void BtnHtmlViewer_Clicked(object sender, EventArgs ev)
         {
-            var process = Process.Start(DirectoryStartInfo("./validateXRechnungScript/ViewXRechnung.cmd", "\"" + XmlFilePath + "\""));
+            var startInfo = DirectoryStartInfo("./validateXRechnungScript/ViewXRechnung.cmd", "\"" + XmlFilePath + "\"");
+            // The script's output and errors are read as they come and logged.
+            startInfo.RedirectStandardOutput = startInfo.RedirectStandardError = true;
+            var process = Process.Start(startInfo);
             process.OutputDataReceived += (s, e) => Bite.Diagnostics.Log.Info(e.Data);
             process.ErrorDataReceived += (s, e) => Bite.Diagnostics.Log.Info(e.Data);
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
         }
 
         private void BtnValidate_Click(object sender, EventArgs e)

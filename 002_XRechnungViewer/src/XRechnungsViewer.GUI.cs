@@ -258,7 +258,7 @@ namespace XRechnung.Viewer
 
         /// <summary>
         /// FormClosing handler. Yes saves, No discards and Cancel or closing the box keeps the form
-        /// open. The temp folder is deleted in every case, even when the close is cancelled.
+        /// open. The temp folder is deleted whenever the form closes.
         /// </summary>
         private void DeleteTempFilesOnApllicationExit(object sender, FormClosingEventArgs e)
         {
@@ -278,10 +278,9 @@ namespace XRechnung.Viewer
                     case DialogResult.No:
                         break;
                     default:
-                        // Cancels closing the form. Execution still continues to the temp folder
-                        // cleanup below.
+                        // Cancels closing the form, so the temp folder stays.
                         e.Cancel = true;
-                        break;
+                        return;
                 }
             }
 

@@ -133,7 +133,7 @@ namespace Tests.Viewer
                     Assert.Equal( @"validateXRechnungScript\config_2.2.0\scenarios.xml", buttons.ConfigFilePath );
 
                     Ui.Find<ComboBox>( viewer, "comboBoxSelectValidationVer" ).SelectedIndex = 3;
-                    WaitForValidation( viewer, "XRechnung Format der XML ist falsch" );
+                    WaitForValidation( viewer, "Ihre XRechnung ist Konform mit Version: 2.2.0, bitte ändern Sie die Validierung." );
                     Ui.WaitFor( () => buttons.ConfigFilePath.Contains( "config_2.1.1" ) );
                     var details = Ui.Answer( Ui.Find<Button>( viewer, "btnShowValidationError" ).PerformClick ).Single();
                     Assert.Contains( "Die XRechnung hat Version 2.2, die Konfiguration prüft Version 2.1", details );
@@ -144,6 +144,8 @@ namespace Tests.Viewer
                 using( var viewer = Start( empty ) ) {
                     Drop( viewer, CopyOfInvoice() );
                     WaitForValidation( viewer, "Validierungsskript fehlgeschlagen." );
+                    var details = Ui.Answer( Ui.Find<Button>( viewer, "btnShowValidationError" ).PerformClick ).Single();
+                    Assert.StartsWith( "Validierungsskript fehlgeschlagen", details );
                 }
             } );
         }
@@ -231,10 +233,11 @@ namespace Tests.Viewer
                 var asked = Ui.Answer( viewer.Close, Ui.Press( "Cancel" ) );
                 Assert.Equal( "Sie haben ungespeicherte Änderungen, möchten Sie diese speichern?", asked.Single() );
                 Assert.True( viewer.Visible );
-                Assert.False( Directory.Exists( temp ) );
+                Assert.True( Directory.Exists( temp ) );
 
                 Ui.Answer( viewer.Close, Ui.Press( "Yes" ) );
                 Assert.True( viewer.IsDisposed );
+                Assert.False( Directory.Exists( temp ) );
                 Assert.Equal( 2, new XRechnungXmlReader( file ).ReadXRechnungFromXML().AttachmentsLst().Count );
             } );
         }
