@@ -40,14 +40,18 @@ namespace QuateFen
                 ds.Tables[1].Columns["RPZ_AAKKEY"].ColumnName = "AAKKEY";
             }
 
-			// Merge matches columns by name, so the renames above must run first or the wage rows
-			// land in separate BLO_DATUM/AAKKEY-less columns.
-			ds.Tables[0].Merge(ds.Tables[1]);
+			// A second call without DeleteDataSet finds the tables merged already.
+			if (!ds.Tables[0].Columns.Contains("Differenz Betrag"))
+			{
+				// Merge matches columns by name, so the renames above must run first or the wage rows
+				// land in separate BLO_DATUM/AAKKEY-less columns.
+				ds.Tables[0].Merge(ds.Tables[1]);
 		
-			// Columns are expression columns, so their values recompute from the row; a null
-			// invoice or wage value counts as 0. Example: Faktur 120, Lohn null gives 120.
-			ds.Tables[0].Columns.Add(new DataColumn("Differenz Betrag", typeof(decimal), "ISNULL([Faktur Betrag],0) - ISNULL([Lohn Betrag],0)"));
-			ds.Tables[0].Columns.Add(new DataColumn("Differenz Stunden", typeof(decimal), "ISNULL([Faktur Stunden],0) - ISNULL([Lohn Stunden],0)"));
+				// Columns are expression columns, so their values recompute from the row; a null
+				// invoice or wage value counts as 0. Example: Faktur 120, Lohn null gives 120.
+				ds.Tables[0].Columns.Add(new DataColumn("Differenz Betrag", typeof(decimal), "ISNULL([Faktur Betrag],0) - ISNULL([Lohn Betrag],0)"));
+				ds.Tables[0].Columns.Add(new DataColumn("Differenz Stunden", typeof(decimal), "ISNULL([Faktur Stunden],0) - ISNULL([Lohn Stunden],0)"));
+			}
 			
 			// Count reflects only the last GetDataTable call.
 			RowCount = ds.Tables[0].Rows.Count;

@@ -147,6 +147,7 @@ namespace QuateFen
                 // The field texts are returned even when the dialog is cancelled.
                 valueVonDatum = tbVonDatum.Text;
                 valueBisDatum = tbBisDatum.Text;
+                form.Dispose();
                 return dialogResult;
             }
 
@@ -1335,6 +1336,8 @@ namespace QuateFen
                         // working day.
                         for (dtDateiAbrufDatum = dtEinsatzbeginn; dtDateiAbrufDatum.Date <= dtEinsatzende.Date; dtDateiAbrufDatum = dtDateiAbrufDatum.AddDays(1))
                         {
+                            // A day without a calendar entry is a normal day.
+                            strMonatstag = "";
                             // The employee's own calendar (TBLKEY;date) is used only when
                             // ShiftNormalWorkTime is set, otherwise the general calendar is used.
                             // Both keys are built with DateTime.ToString(), so they match only if
@@ -2002,7 +2005,7 @@ namespace QuateFen
                     {
                         // Minutes become hh:mm. Example: 510 gives 08:30.
                         TimeSpan t = TimeSpan.FromMinutes(Convert.ToDouble(e.Value));
-                        if (e.DataField.ToString() == "BisZeit" && e.Value.ToString() == "1440")
+                        if (e.DataField.ToString() == "Bis (Ist)" && e.Value.ToString() == "1440")
                         {
                             e.DisplayText = t.Hours.ToString("24") + ":" + t.Minutes.ToString("00");
                         }

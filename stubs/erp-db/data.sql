@@ -49,12 +49,13 @@ INSERT INTO AAK VALUES (1,1,0,0,900,'UR',101,11,'2026-01-01',NULL,'A',''), (1,1,
 INSERT INTO AAZ VALUES (1,900,'UR','2026-01-01',25.00,1,101), (1,901,'GR','2026-01-01',40.00,1,103);
 
 -- target hours: Monday to Friday, 8 hours a day (parameter 803), the calendar of 2026 with two
--- holidays, object target minutes, assignments of employees to objects
+-- holidays and no entry for the Tuesday after them, object target minutes, assignments of
+-- employees to objects
 INSERT INTO SPL VALUES (1,11,1,1,1,1,1,0,0,0,8.00,160.00), (1,12,1,1,1,1,1,0,0,0,8.00,160.00), (1,13,1,1,1,1,1,0,0,0,8.00,160.00);
 INSERT INTO TPA VALUES (0,803,1), (0,960,0);
 INSERT INTO KTK
  WITH RECURSIVE days(d) AS (SELECT DATE '2026-01-01' UNION ALL SELECT d + INTERVAL 1 DAY FROM days WHERE d < DATE '2026-12-31')
- SELECT 1, 0, 0, d, CASE WHEN d IN ('2026-04-03','2026-04-06') THEN 'F' WHEN DAYOFWEEK(d) IN (1,7) THEN 'W' ELSE 'A' END FROM days;
+ SELECT 1, 0, 0, d, CASE WHEN d IN ('2026-04-03','2026-04-06') THEN 'F' WHEN DAYOFWEEK(d) IN (1,7) THEN 'W' ELSE 'A' END FROM days WHERE d <> '2026-04-07';
 INSERT INTO SLP VALUES (1,101,'2026-03-01',6000,1,'Unterhaltsreinigung'), (1,101,'2026-03-15',3000,1,'Unterhaltsreinigung'), (1,102,'2026-04-01',1500,1,'Unterhaltsreinigung');
 INSERT INTO DPO VALUES (1,1,101,11,'A'), (1,1,102,11,'A'), (1,1,103,13,'A');
 

@@ -164,6 +164,7 @@ namespace Tests.QuateFen
                 Assert.Equal( "73,00 %", Cell( form, "2026 | Lohn %", "Rathaus" ) );
                 Assert.Equal( "14,60", Cell( form, "2026 | Lohn Ø-Satz", "Rathaus" ) );
                 Assert.StartsWith( "8 Datensätze in ", Status( form, "8 Datensätze" ) );
+                Assert.Equal( 8, CustomQuerys.GetDataTable().Rows.Count );   // asked again, as for the count
 
                 Choose( form, "Lohn Faktur Auswertung (Kundenbezogen)", Period( "01.01.2026", "31.12.2026" ) );
                 Assert.Equal( "382,00", Cell( form, "Lohn Betrag", "Stadt Musterstadt" ) );
@@ -203,7 +204,7 @@ namespace Tests.QuateFen
                 Assert.Equal( "12,00", Cell( form, "März | Ist-Stunden", "Anna Adler" ) );
                 Assert.Equal( "176,00", Cell( form, "März | Soll-Stunden", "Anna Adler" ) );
                 Assert.Equal( "-164,00", Cell( form, "März | Soll-Ist", "Anna Adler" ) );
-                Assert.Equal( "160,00", Cell( form, "April | Soll-Stunden", "Anna Adler" ) );
+                Assert.Equal( "160,00", Cell( form, "April | Soll-Stunden", "Anna Adler" ) );   // 07.04. has no calendar entry
                 Assert.Equal( "96,00", Cell( form, "März | Soll-Stunden", "Bernd Berg" ) );
                 Assert.Equal( "", Cell( form, "März | Soll-Ist", "Clara Christ" ) );
 
