@@ -76,13 +76,13 @@ namespace Bite.Diagnostics
             var loggerRepo = log4net.LogManager.GetRepository(Assembly.GetExecutingAssembly());
             var repo = loggerRepo as Hierarchy;
             if (repo == null) return;
-            var xx = repo.GetAppenders().OfType<RollingFileAppender>().ToList().Cast<RollingFileAppender>();
-            foreach (var appends in xx)
+            var rollingFileAppenders = repo.GetAppenders().OfType<RollingFileAppender>().ToList();
+            foreach (var appender in rollingFileAppenders)
             {
-                appends.File = logFilepathAndName;
+                appender.File = logFilepathAndName;
                 // log4net applies a changed File property only after ActivateOptions, which
                 // reopens the appender on the new path.
-                appends.ActivateOptions();
+                appender.ActivateOptions();
             }
         }
 
@@ -95,12 +95,12 @@ namespace Bite.Diagnostics
             var loggerRepo = log4net.LogManager.GetRepository(Assembly.GetExecutingAssembly());
             var repo = loggerRepo as Hierarchy;
             if (repo == null) return;
-            var xx = repo.GetAppenders().OfType<RollingFileAppender>().ToList().Cast<RollingFileAppender>();
-            foreach (var appends in xx)
+            var rollingFileAppenders = repo.GetAppenders().OfType<RollingFileAppender>().ToList();
+            foreach (var appender in rollingFileAppenders)
             {
-                appends.Layout = new PatternLayout(patternlayout);
+                appender.Layout = new PatternLayout(patternlayout);
                 // ActivateOptions is needed for the appender to take up the new layout.
-                appends.ActivateOptions();
+                appender.ActivateOptions();
             }
         }
 
@@ -115,8 +115,8 @@ namespace Bite.Diagnostics
             var repo = loggerRepo as Hierarchy;
             if (repo != null)
             {
-                var xx = repo.GetAppenders().OfType<AdoNetAppender>().ToList().Cast<AdoNetAppender>();
-                foreach (var appender in xx)
+                var adoNetAppenders = repo.GetAppenders().OfType<AdoNetAppender>().ToList();
+                foreach (var appender in adoNetAppenders)
                 {
                     appender.ConnectionString = connectionString;
                     appender.ActivateOptions();
@@ -154,8 +154,8 @@ namespace Bite.Diagnostics
             var repo = loggerRepo as Hierarchy;
             if (repo != null)
             {
-                var xx = repo.GetAppenders().OfType<AdoNetAppender>().ToList().Cast<AdoNetAppender>();
-                if (xx.Count() > 0) return true;
+                var adoNetAppenders = repo.GetAppenders().OfType<AdoNetAppender>().ToList();
+                if (adoNetAppenders.Count > 0) return true;
             }
             return false;
         }
