@@ -100,11 +100,9 @@ namespace Bite.Extensions
         {
             // True for null, DBNull, and for anything that parses to 0, such as 0, "0", "0.00" or
             // false-free numeric zero strings.
-            bool result = (value == DBNull.Value || value == null) ||
+            return (value == DBNull.Value || value == null) ||
                     (value.ToInt(-1) == 0 ||
-                     value.ToDecimal(-1) == 0) ? true : false;
-            
-            return result;
+                     value.ToDecimal(-1) == 0);
         }
 
         /// <summary>
@@ -142,12 +140,9 @@ namespace Bite.Extensions
         /// <returns></returns>
         public static bool IsValueNullOrZero(this Object value)
         {
-           
-            bool result = (((value == DBNull.Value) || (value == null)) ||
+            return ((value == DBNull.Value) || (value == null)) ||
                     ((value.ToInt(-1) == 0) ||
-                     (value.ToDecimal(-1) == (decimal)0))) ? true : false;
-            
-            return result;
+                     (value.ToDecimal(-1) == 0));
         }
 
         #region Extensions Befor Clean UP methods not used
@@ -344,14 +339,14 @@ namespace Bite.Extensions
 
             // The number of characters after the dot sets the decimals: "0.000" rounds to 3
             // places. A format with no dot throws, after the rate has already been applied.
-            string[] solittedString = CurrencyRoundingFormat.Split(new string[] { "." }, StringSplitOptions.RemoveEmptyEntries);
+            string[] splittedFormat = CurrencyRoundingFormat.Split(new string[] { "." }, StringSplitOptions.RemoveEmptyEntries);
 
             //mit dem Konvertierungskurs multiplizieren
             if (convertionrate != 0)
                 value *= convertionrate;
 
-            if (solittedString.Count() > 1)
-                value = Math.Round(value, solittedString[1].Length, MidpointRounding.AwayFromZero);
+            if (splittedFormat.Length > 1)
+                value = Math.Round(value, splittedFormat[1].Length, MidpointRounding.AwayFromZero);
             else
                 throw new Exception("Währungsformat (" + CurrencyRoundingFormat + ") hat nicht erwartete Syntax (z. B. 0.00)");
 
@@ -464,12 +459,9 @@ namespace Bite.Extensions
 
         public static Color AverageColor(Color col1, Color col2)
         {
-            // need to create a new instance to close the ref. to the original colors
-            Color col = col2;
-
-            int red = (col1.R + col.R) /2;
-            int green = (col1.G + col.G) /2;
-            int blue = (col1.B + col.B) / 2;
+            int red = (col1.R + col2.R) /2;
+            int green = (col1.G + col2.G) /2;
+            int blue = (col1.B + col2.B) / 2;
 
             // The alpha of both colours is dropped, so the result is opaque.
             return Color.FromArgb(red, green, blue);
@@ -488,7 +480,7 @@ namespace Bite.Extensions
                     int g = Convert.ToInt32(rgb[1]);
                     int b = Convert.ToInt32(rgb[2]);
                     
-                    return Color.FromArgb(Convert.ToInt32(rgb[0]), Convert.ToInt32(rgb[1]), Convert.ToInt32(rgb[2]));
+                    return Color.FromArgb(r, g, b);
                 }
                 else
                     return Color.Black;
