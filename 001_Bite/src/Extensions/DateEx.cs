@@ -76,13 +76,13 @@ namespace Bite.Extensions
             var correctedEndDate = new DateTime(dt_begin.Year, dt_begin.Month, dt_begin.Day, dt_end.Hour, dt_end.Minute, 0);
             return correctedEndDate <= dt_begin ? correctedEndDate.AddDays(1) : correctedEndDate;
         }
-        public static List<tmc> tmcList = new List<tmc>();
+        public static List<TimeCorrection> TimeCorrections = new List<TimeCorrection>();
 
         public static TimeSpan CalculateWithTimeCorrection(DateTime from, DateTime to)
         {
-            // Find returns default(tmc) when nothing overlaps, and the Year > 2000 check tells
-            // that case apart. Only the first overlapping entry is subtracted.
-            var timeCorrection = tmcList.Find(p => DatesOverlapping(from, to, p.from, p.to));
+            // Find returns default(TimeCorrection) when nothing overlaps, and the Year > 2000
+            // check tells that case apart. Only the first overlapping entry is subtracted.
+            var timeCorrection = TimeCorrections.Find(p => DatesOverlapping(from, to, p.from, p.to));
             if (timeCorrection.from.Year > 2000)
                 return to - from - (timeCorrection.to - timeCorrection.from);
             return to - from;
@@ -229,8 +229,8 @@ namespace Bite.Extensions
         /// </summary>
         public static List<DateTime> MonthsIn(this DateTime dt_from, DateTime dt_to)
         {
-            var p3 = dt_from.LastDateOfCurrentMonth();
-            if (p3 >= dt_to)
+            var monthEnd = dt_from.LastDateOfCurrentMonth();
+            if (monthEnd >= dt_to)
             {
 
                 return new List<DateTime> { dt_from.FirstDateOfCurrentMonth() };
@@ -238,19 +238,19 @@ namespace Bite.Extensions
             }
 
             var list = new List<DateTime>();
-            for (; p3 <= dt_to; p3 = p3.AddMonths(1).LastDateOfCurrentMonth())
+            for (; monthEnd <= dt_to; monthEnd = monthEnd.AddMonths(1).LastDateOfCurrentMonth())
             {
-                if ((dt_from <= p3.FirstDateOfCurrentMonth()) && (dt_to >= p3) || ((dt_to >= p3.FirstDateOfCurrentMonth()) && dt_from.Date <= p3))
+                if ((dt_from <= monthEnd.FirstDateOfCurrentMonth()) && (dt_to >= monthEnd) || ((dt_to >= monthEnd.FirstDateOfCurrentMonth()) && dt_from.Date <= monthEnd))
                 {
-                    list.Add(p3.FirstDateOfCurrentMonth());
+                    list.Add(monthEnd.FirstDateOfCurrentMonth());
                 }
             }
 
             // The month that contains dt_to is added after the loop because its month-end lies
             // past dt_to.
-            if ((p3 > dt_to) && (dt_to >= p3.FirstDateOfCurrentMonth()))
+            if ((monthEnd > dt_to) && (dt_to >= monthEnd.FirstDateOfCurrentMonth()))
             {
-                list.Add(p3.FirstDateOfCurrentMonth());
+                list.Add(monthEnd.FirstDateOfCurrentMonth());
             }
             return list;
         }
@@ -263,13 +263,13 @@ namespace Bite.Extensions
         public static decimal TotalMonths(this DateTime dt_from, DateTime dt_to)
         {
             var dt_last_month_end = dt_from.LastDateOfCurrentMonth();
-            var dt_first_month_end = dt_from.FirstDateOfCurrentMonth();
+            var dt_first_month_start = dt_from.FirstDateOfCurrentMonth();
             decimal dif_months = 0;
             if (dt_last_month_end >= dt_to)
             {
-                var sdf = Convert.ToDecimal((dt_to - dt_from).TotalDays / dt_last_month_end.DaysOfMonth());
+                var monthFraction = Convert.ToDecimal((dt_to - dt_from).TotalDays / dt_last_month_end.DaysOfMonth());
 
-                return sdf;
+                return monthFraction;
             }
 
             for (; dt_last_month_end <= dt_to; dt_last_month_end = dt_last_month_end.AddMonths(1).LastDateOfCurrentMonth())
@@ -282,22 +282,22 @@ namespace Bite.Extensions
                 }
                 else if ((dt_to >= dt_last_month_end.FirstDateOfCurrentMonth()) && dt_from >= dt_last_month_end)
                 {
-                    var sdf = Convert.ToDecimal((dt_last_month_end - dt_from).TotalDays / dt_last_month_end.DaysOfMonth());
-                    dif_months += sdf;
+                    var monthFraction = Convert.ToDecimal((dt_last_month_end - dt_from).TotalDays / dt_last_month_end.DaysOfMonth());
+                    dif_months += monthFraction;
                 }
             }
             if ((dt_last_month_end > dt_to) && (dt_to >= dt_last_month_end.FirstDateOfCurrentMonth()))
             {
-                var sdf = Convert.ToDecimal((dt_to - dt_last_month_end.FirstDateOfCurrentMonth()).TotalDays / dt_last_month_end.DaysOfMonth());
-                dif_months += sdf;
+                var monthFraction = Convert.ToDecimal((dt_to - dt_last_month_end.FirstDateOfCurrentMonth()).TotalDays / dt_last_month_end.DaysOfMonth());
+                dif_months += monthFraction;
             }
 
             // Adds the covered part of dt_from's month when the range does not start on the 1st.
-            if (dt_first_month_end < dt_from)
+            if (dt_first_month_start < dt_from)
             {
-                var sdf = Convert.ToDecimal((dt_from.LastDateOfCurrentMonth() - dt_from).TotalDays / dt_first_month_end.DaysOfMonth());
+                var monthFraction = Convert.ToDecimal((dt_from.LastDateOfCurrentMonth() - dt_from).TotalDays / dt_first_month_start.DaysOfMonth());
 
-                dif_months += sdf;
+                dif_months += monthFraction;
             }
 
             return dif_months;
@@ -309,19 +309,19 @@ namespace Bite.Extensions
         /// Only the time of day counts. An end earlier than its start is taken as the next day, so
         /// 22:00 to 02:00 spans midnight.
         /// </summary>
-        public static bool TimesOverLappíng(object start1, object end1, object start2, object end2)
+        public static bool TimesOverlapping(object start1, object end1, object start2, object end2)
         {
             var correctedStart1 = start1.ToDateTime().TimeOfDay.ToDateTime();
             var correctedEnd1 = end1.ToDateTime().TimeOfDay.ToDateTime();
             if (correctedEnd1 < correctedStart1)
                 correctedEnd1 = correctedEnd1.Add(TimeSpan.FromDays(1));
 
-            var corrected2 = start2.ToDateTime().TimeOfDay.ToDateTime();
-            var corrected4 = end2.ToDateTime().TimeOfDay.ToDateTime();
-            if (corrected4 < corrected2)
-                corrected4 = corrected4.Add(TimeSpan.FromDays(1));
+            var correctedStart2 = start2.ToDateTime().TimeOfDay.ToDateTime();
+            var correctedEnd2 = end2.ToDateTime().TimeOfDay.ToDateTime();
+            if (correctedEnd2 < correctedStart2)
+                correctedEnd2 = correctedEnd2.Add(TimeSpan.FromDays(1));
 
-            var overlapping = DatesOverlapping(correctedStart1, correctedEnd1, corrected2, corrected4);
+            var overlapping = DatesOverlapping(correctedStart1, correctedEnd1, correctedStart2, correctedEnd2);
             return overlapping;
         }
         public static string GetDateSortString(this DateTime date)
