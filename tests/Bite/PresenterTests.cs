@@ -34,7 +34,7 @@ namespace Tests.Bite
         public void Delete( Person value ) { Stored.Remove( value.Id ); }
         public Person Get( int id ) { throw new NotSupportedException(); }
         public IQueryable<Person> Query() { throw new NotSupportedException(); }
-        public IList<Person> GetNamedQuery( string nammedQuery, Dictionary<string, object> namedQueryParameters ) { throw new NotSupportedException(); }
+        public IList<Person> GetNamedQuery( string namedQuery, Dictionary<string, object> namedQueryParameters ) { throw new NotSupportedException(); }
         public void BeginTransaction() { }
         public void Commit() { }
         public void Rollback() { }

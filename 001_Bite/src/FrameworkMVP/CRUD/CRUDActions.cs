@@ -13,7 +13,7 @@ namespace Bite.FrameworkMVP.CRUD
         private ICommand _createCommand;
         private ICommand _deleteCommand;
         private ICommand _cancelCommand;
-        private ICommand _savelCommand;
+        private ICommand _saveCommand;
         private ICommand _copyCommand;
         private bool _isInNormalState;
         #endregion Members
@@ -36,8 +36,8 @@ namespace Bite.FrameworkMVP.CRUD
         }
 
         public ICommand SaveCommand {
-            get { return _savelCommand; }
-            set { SetField(ref _savelCommand,  value, "SaveCommand"); }
+            get { return _saveCommand; }
+            set { SetField(ref _saveCommand,  value, "SaveCommand"); }
         }
 
         public ICommand CopyCommand {

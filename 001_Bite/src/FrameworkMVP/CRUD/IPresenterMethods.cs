@@ -40,7 +40,7 @@ namespace Bite.FrameworkMVP.CRUD
         /// OldId names the record to return after the reload.
         /// </summary>
         T LoadData<T>(BindingList<T> Model, DataTable _crudTable, string dbCommand, string dbTable, IFDatabase _database,
-            Dictionary<string, string> map = null, string OverrideETecuteAdapterSelect = "", int? OldId = null);
+            Dictionary<string, string> map = null, string OverrideExecuteAdapterSelect = "", int? OldId = null);
 
         T Update<T>(
             BindingList<T> Model,

@@ -40,7 +40,7 @@ namespace Bite.FrameworkMVP.CRUD
                 }
 
                 // An item whose Id cannot be read counts as 0, and a null OldId matches no item.
-                return Model.AsEnumerable<T>().Where(r => r.GetOverservablePropertyValue("Id").ToInt(0) == OldId).FirstOrDefault();
+                return Model.AsEnumerable<T>().Where(r => r.GetObservablePropertyValue("Id").ToInt(0) == OldId).FirstOrDefault();
             }
             finally {
                 _crudTable.EndLoadData();

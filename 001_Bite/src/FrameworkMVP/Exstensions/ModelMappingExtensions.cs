@@ -62,7 +62,7 @@ namespace Bite.FrameworkMVP.Exstensions
         /// <summary>
         /// Value of the public property name of any object; null where it has none.
         /// </summary>
-        public static object GetOverservablePropertyValue( this object model, string name )
+        public static object GetObservablePropertyValue( this object model, string name )
         {
             PropertyInfo property = model == null ? null : model.GetType().GetProperty( name );
             return property == null ? null : property.GetValue( model );

@@ -72,11 +72,11 @@ namespace Bite.FrameworkMVP.Infrastructure
         /// <summary>
         ///     Gets the named query from repository.
         /// </summary>
-        /// <param name="nammedQuery">The nammed query.</param>
+        /// <param name="namedQuery">The named query.</param>
         /// <param name="namedQueryParameters">The named query parameters.</param>
         /// <returns>
         ///     Returns a named query
         /// </returns>
-        IList<T> GetNamedQuery(string nammedQuery, Dictionary<string, object> namedQueryParameters);
+        IList<T> GetNamedQuery(string namedQuery, Dictionary<string, object> namedQueryParameters);
     }
 }
