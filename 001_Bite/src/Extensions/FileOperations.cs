@@ -10,10 +10,9 @@ namespace Bite.Extensions
             // FileShare.ReadWrite lets the file be read while another process has it open for
             // writing.
             using (var fs = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-            using (var sh = new StreamReader(fs))
+            using (var reader = new StreamReader(fs))
             {
-                string content = sh.ReadToEnd();
-                return content;
+                return reader.ReadToEnd();
             }
 
         }        

@@ -14,8 +14,7 @@ namespace Bite.Extensions.CSV
 
         public static string ToCsv<T>(this IEnumerable<T> objectlist, string separator, FormatCellValue formatCellValue = null, bool disableHeader = false)
         {
-            var t_type = typeof(T);
-            var properties = t_type.GetProperties().Where(x => !x.GetCustomAttributes(typeof(CSVIgnoreAttribute), false).Any()).ToArray();
+            var properties = typeof(T).GetProperties().Where(x => !x.GetCustomAttributes(typeof(CSVIgnoreAttribute), false).Any()).ToArray();
 
             return CreateCsvString(properties, separator, objectlist, formatCellValue, disableHeader);            
         }        
@@ -23,8 +22,7 @@ namespace Bite.Extensions.CSV
         public static IEnumerable<T> ModelsFromCsv<T>(this string csv, string separator
                             , IEnumerable<ICellValueReader> valueReaders = null, string dataQuotation = null)
         {
-            var t_type = typeof(T);
-            var properties = t_type.GetProperties().Where(x => !x.GetCustomAttributes(typeof(CSVIgnoreAttribute), false).Any()).ToArray();
+            var properties = typeof(T).GetProperties().Where(x => !x.GetCustomAttributes(typeof(CSVIgnoreAttribute), false).Any()).ToArray();
             // Lines are split on Windows and Unix line breaks and empty lines are dropped. The
             // first remaining line must be the header.
             var lines = csv.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
@@ -108,10 +106,9 @@ namespace Bite.Extensions.CSV
 
         public static string ToSortedCsv<T>(this IEnumerable<T> objectlist, string separator)
         {
-            var t_type = typeof(T);
             // Properties with a CSVColumnAttribute are ordered by Sort, and the others by
             // IsSpecialName (0 or 1). Unlike ToCsv, CSVIgnore is not applied here.
-            var properties = t_type.GetProperties().OrderBy(f => f.GetCustomAttributes(typeof(CSVColumnAttribute), false).Any()
+            var properties = typeof(T).GetProperties().OrderBy(f => f.GetCustomAttributes(typeof(CSVColumnAttribute), false).Any()
                                                 ? (f.GetCustomAttributes(typeof(CSVColumnAttribute), false).First() as CSVColumnAttribute).Sort
                                                     : Convert.ToInt32(f.IsSpecialName)).ToArray();
 
@@ -153,7 +150,7 @@ namespace Bite.Extensions.CSV
 
         private static string ToCsvFields(string separator, PropertyInfo[] properties, object o, FormatCellValue formatCellValue = null)
         {            
-            StringBuilder linie = new StringBuilder();
+            StringBuilder line = new StringBuilder();
 
             foreach (PropertyInfo pi in properties)
             {
@@ -167,14 +164,14 @@ namespace Bite.Extensions.CSV
                     var text = value.ToString();
                     if (text.Contains(separator) || text.IndexOfAny(new[] { '"', '\r', '\n' }) >= 0)
                         text = "\"" + text.Replace("\"", "\"\"") + "\"";
-                    linie.Append(text);
+                    line.Append(text);
                 }
-                linie.Append(separator);
+                line.Append(separator);
             }
             // Removes the trailing separator. Null values become empty cells.
             if (properties.Length > 0)
-                linie.Remove(linie.Length - separator.Length, separator.Length);
-            return linie.ToString();
+                line.Remove(line.Length - separator.Length, separator.Length);
+            return line.ToString();
         }
     }
 }

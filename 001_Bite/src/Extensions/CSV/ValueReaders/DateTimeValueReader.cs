@@ -20,7 +20,7 @@ namespace Bite.Extensions.CSV.ValueReaders
         {
             if (string.IsNullOrWhiteSpace(value))
                 return DateTime.MinValue;
-            return DateTime.ParseExact(value.ToString(), _format, CultureInfo.InvariantCulture);
+            return DateTime.ParseExact(value, _format, CultureInfo.InvariantCulture);
         }
     }
 }
