@@ -91,9 +91,9 @@ namespace XRechnung.Viewer
                 Directory.CreateDirectory(TempFolderPath);
             }
 
-            string folderNameWithoutDot = TempFolderPath + "XmlTempReport_" + DateTime.Now.ToString("h_mm_ss.fff");
+            string reportFolderPath = TempFolderPath + "XmlTempReport_" + DateTime.Now.ToString("h_mm_ss.fff");
 
-            _xmlReportFolderPath = folderNameWithoutDot.TrimEnd();
+            _xmlReportFolderPath = reportFolderPath.TrimEnd();
 
             Directory.CreateDirectory(_xmlReportFolderPath);
 
@@ -142,12 +142,12 @@ namespace XRechnung.Viewer
 
                 if (File.Exists(reportFile))
                 {
-                    var readedLines = File.ReadAllText(reportFile);
+                    var reportText = File.ReadAllText(reportFile);
                     var xmlDoc = new XmlDocument();
                     // A null resolver keeps LoadXml from fetching external DTDs or entities
                     // referenced by the report.
                     xmlDoc.XmlResolver = null;
-                    xmlDoc.LoadXml(readedLines);
+                    xmlDoc.LoadXml(reportText);
                     var namespaceManager = CreateNameSpaceManagerOfReportFile(xmlDoc);
 
                     var xmlErrorReportNodeList = xmlDoc.SelectNodes("/rep:report/rep:scenarioMatched/rep:validationStepResult[@valid='false']", namespaceManager);

@@ -128,10 +128,10 @@ namespace XRechnung.Viewer
         }
 
         /// <summary>
-        /// switcher true shows the splash, false hides it. The path box is cleared on both calls
+        /// showSplash true shows the splash, false hides it. The path box is cleared on both calls
         /// while the splash is enabled, so DisplayContent sets the path text after calling this.
         /// </summary>
-        private void HideUserControlsOnFileImport(bool switcher = true)
+        private void HideUserControlsOnFileImport(bool showSplash = true)
         {
             if (_enableSplashScreen)
             {
@@ -139,7 +139,7 @@ namespace XRechnung.Viewer
                 displayCurrentXRechnungXmlPathAsTextBox.Text = String.Empty;
             }
 
-            splashScreen.Visible = switcher;
+            splashScreen.Visible = showSplash;
         }
 
         private void DisplayHeaderInformation(XRechnung.Core.Models.XRechnungDocument xrechnung)
@@ -260,7 +260,7 @@ namespace XRechnung.Viewer
         /// FormClosing handler. Yes saves, No discards and Cancel or closing the box keeps the form
         /// open. The temp folder is deleted whenever the form closes.
         /// </summary>
-        private void DeleteTempFilesOnApllicationExit(object sender, FormClosingEventArgs e)
+        private void DeleteTempFilesOnApplicationExit(object sender, FormClosingEventArgs e)
         {
 
             if (attachmentsUserControl.IsDirty)
@@ -859,7 +859,7 @@ namespace XRechnung.Viewer
             this.Margin = new System.Windows.Forms.Padding(2);
             this.Name = "XRechnungsViewer";
             this.Text = "XRechnungsViewer";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.DeleteTempFilesOnApllicationExit);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.DeleteTempFilesOnApplicationExit);
             this.DragDrop += new System.Windows.Forms.DragEventHandler(this.XRechnung_DragDrop);
             this.DragEnter += new System.Windows.Forms.DragEventHandler(this.XRechnung_DragEnter);
             this.xtraTabPage2.ResumeLayout(false);
