@@ -3,21 +3,21 @@ namespace XRechnungCore
     using System;
 
     /// <summary>
-    /// Entit"at Rechnungsmetadaten
+    /// Entität Rechnungsmetadaten
     /// </summary>
     public class XRechnungBillingDetail
     {
         /// <summary>
         /// Rechnungsnummer
         /// Rechnungsnummer (deutsch: Rechnungsnummer), eine eindeutige Kennung, die dieser 
-        /// Transaktion durch den Verk"aufer (Rechnungssteller) zugewiesen wird.
+        /// Transaktion durch den Verkäufer (Rechnungssteller) zugewiesen wird.
         /// </summary>
         public string InvoiceNumber { get; set; }
 
         /// <summary>
         /// Rechnungsdatum
         /// Datum, an dem die Rechnung ausgestellt wird. Beachten Sie, dass das Rechnungsdatum nicht
-        /// vor dem Ausstellungsdatum der als referenziert beschriebenen Dokumente liegen d"urfen (z.B.
+        /// vor dem Ausstellungsdatum der als referenziert beschriebenen Dokumente liegen dürfen (z.B.
         /// BT-XX, Bestellung)
         /// </summary>
         public string InvoiceDate { get; set; }
@@ -25,12 +25,12 @@ namespace XRechnungCore
         /// <summary>
         /// Rechnungsart
         /// Code, der die funktionale Art der Rechnung spezifiziert. Beachten Sie, dass die UN/CEFACT-
-        /// Codeliste 1001 vom Untercode unterst"utzt wird, zB im Format 326 / 82.
+        /// Codeliste 1001 vom Untercode unterstützt wird, zB im Format 326 / 82.
         /// </summary>
         public string InvoiceType { get; set; }
 
         /// <summary>
-        /// W"ahrung / K"urzel (B) z.B. EUR
+        /// Währung / Kürzel (B) z.B. EUR
         /// </summary>
         public string Currency { get; set; }
 

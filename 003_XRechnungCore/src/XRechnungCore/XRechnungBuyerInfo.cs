@@ -3,7 +3,7 @@ namespace XRechnungCore
     using System;
 
     /// <summary>
-    /// Entit"at Rechnungsempf"anger
+    /// Entität Rechnungsempfänger
     /// </summary>
     public class XRechnungBuyerInfo
     {
@@ -13,12 +13,12 @@ namespace XRechnungCore
         public string BuyerReferenceID { get; set; }
 
         /// <summary>
-        /// Buyer (Recipient) / Rechnungsempf"anger / Name 
+        /// Buyer (Recipient) / Rechnungsempfänger / Name 
         /// </summary>
         public string CompanyName { get; set; }
 
         /// <summary>
-        /// Invoicee / Rechnungsempf"anger / Anschrift
+        /// Invoicee / Rechnungsempfänger / Anschrift
         /// </summary>
         public string Adress { get; set; }
 
@@ -38,27 +38,27 @@ namespace XRechnungCore
         public string AdresslineThree { get; set; }
 
         /// <summary>
-        /// Buyer (Recipient) / Rechnungsempf"anger / Anschrift /  PLZ
+        /// Buyer (Recipient) / Rechnungsempfänger / Anschrift /  PLZ
         /// </summary>
         public string Postcode { get; set; }
 
         /// <summary>
-        /// Buyer (Recipient) / Rechnungsempf"anger / Anschrift /  Ort
+        /// Buyer (Recipient) / Rechnungsempfänger / Anschrift /  Ort
         /// </summary>
         public string Place { get; set; }
 
         /// <summary>
-        /// Buyer (Recipient) / Rechnungsempf"anger / Anschrift /  L"ander K"urzel
+        /// Buyer (Recipient) / Rechnungsempfänger / Anschrift /  Länder Kürzel
         /// </summary>
         public string Country { get; set; }
 
         /// <summary>
-        /// Kennung des Zahlungsempf"angers
+        /// Kennung des Zahlungsempfängers
         /// </summary>
         public string Identifier { get; set; }
 
         /// <summary>
-        /// Buyer (Recipient) / Rechnungsempf"anger / Umsatzsteuer Identifier
+        /// Buyer (Recipient) / Rechnungsempfänger / Umsatzsteuer Identifier
         /// </summary>
         public string TaxID { get; set; }
 

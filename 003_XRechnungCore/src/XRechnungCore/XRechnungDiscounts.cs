@@ -1,7 +1,7 @@
 namespace XRechnungCore
 {
     /// <summary>
-    /// Entit"at Nachlass
+    /// Entität Nachlass
     /// </summary>
     public class XRechnungDiscounts
     {

@@ -3,7 +3,7 @@ namespace XRechnungCore
     using System;
 
     /// <summary>
-    /// Entit"at Zahlungsdetails
+    /// Entität Zahlungsdetails
     /// </summary>
     public class XRechnungPaymentDetail
     {
@@ -13,7 +13,7 @@ namespace XRechnungCore
         public string DiscountOtherTermsOfPayment { get; set; }
 
         /// <summary>
-        /// Text "F"alligkeitsdatum"
+        /// Text "Fälligkeitsdatum"
         /// </summary>
         public string DueDate { get; set; }
 
@@ -55,7 +55,7 @@ namespace XRechnungCore
 
         /// <summary>
         /// Initializes a new instance of the <see cref="XRechnungPaymentDetail"/> class.
-        /// Entit"at Zahlungsdetails
+        /// Entität Zahlungsdetails
         /// </summary>
         /// <param name="discountOtherTermsOfPayment">The discount other terms of payment.</param>
         /// <param name="dueDate">The due date.</param>

@@ -1,7 +1,7 @@
 namespace XRechnungCore
 {
     /// <summary>
-    /// Entit"at Rechnungspositionen
+    /// Entität Rechnungspositionen
     /// </summary>
     public class XRechnungPosition
     {

@@ -3,7 +3,7 @@ namespace XRechnungCore
     using System;
 
     /// <summary>
-    /// Entit"at Rechnungssteller
+    /// Entität Rechnungssteller
     /// </summary>
     public class XRechnungSellerInfo
     {

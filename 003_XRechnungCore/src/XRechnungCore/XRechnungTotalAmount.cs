@@ -3,7 +3,7 @@ namespace XRechnungCore
     using System;
 
     /// <summary>
-    /// Entit"at Gesamtbetr"age (Kopfdaten)
+    /// Entität Gesamtbeträge (Kopfdaten)
     /// </summary>
     public class XRechnungTotalAmount
     {

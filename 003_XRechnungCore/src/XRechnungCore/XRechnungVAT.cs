@@ -1,7 +1,7 @@
 namespace XRechnungCore
 {
     /// <summary>
-    /// Entit"at MWSt Details
+    /// Entität MWSt Details
     /// </summary>
     public class XRechnungVAT
     {

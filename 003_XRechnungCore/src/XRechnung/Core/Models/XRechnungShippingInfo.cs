@@ -8,32 +8,32 @@ namespace XRechnung.Core.Models
     public class XRechnungShippingInfo
     {
         /// <summary>
-        /// Ship-To(Recipient) / Leistungsempf"anger/Name
+        /// Ship-To(Recipient) / Leistungsempfänger/Name
         /// </summary>
         public string Name { get; set; }
 
         /// <summary>
-        /// Ship-To(Recipient) / Leistungsempf"anger / Anschrift / PLZ
+        /// Ship-To(Recipient) / Leistungsempfänger / Anschrift / PLZ
         /// </summary>
         public string PostcodeCode { get; set; }
 
         /// <summary>
-        /// Ship-To(Recipient) / Leistungsempf"anger / Anschrift / Adresszeile1
+        /// Ship-To(Recipient) / Leistungsempfänger / Anschrift / Adresszeile1
         /// </summary>
         public string LineOne { get; set; }
 
         /// <summary>
-        /// Ship-To(Recipient) / Leistungsempf"anger / Anschrift / Adresszeile2
+        /// Ship-To(Recipient) / Leistungsempfänger / Anschrift / Adresszeile2
         /// </summary>
         public string LineTwo { get; set; }
 
         /// <summary>
-        /// Ship-To(Recipient) / Leistungsempf"anger / Anschrift / Ort
+        /// Ship-To(Recipient) / Leistungsempfänger / Anschrift / Ort
         /// </summary>
         public string CityName { get; set; }
 
         /// <summary>
-        /// Ship-To(Recipient) / Leistungsempf"anger / Anschrift / Ländercode
+        /// Ship-To(Recipient) / Leistungsempfänger / Anschrift / Ländercode
         /// </summary>
         public string CountryID { get; set; }
 
