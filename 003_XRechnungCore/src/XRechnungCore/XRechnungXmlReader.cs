@@ -189,12 +189,12 @@ namespace XRechnungCore
         /// </summary>
         private List<XRechnungPosition> ReadXRechnungPositions(XmlDocument doc, XmlNamespaceManager manager)
         {
-            var postionNodes = doc.SelectNodes("//rsm:CrossIndustryInvoice/rsm:SupplyChainTradeTransaction/ram:IncludedSupplyChainTradeLineItem",
+            var positionNodes = doc.SelectNodes("//rsm:CrossIndustryInvoice/rsm:SupplyChainTradeTransaction/ram:IncludedSupplyChainTradeLineItem",
                 manager);
             var positions = new List<XRechnungPosition>();
             XRechnungPosition position = null;
-            if (postionNodes != null)
-                foreach (XmlNode node in postionNodes)
+            if (positionNodes != null)
+                foreach (XmlNode node in positionNodes)
                 {
                     var name = IsEmptyDefaultValue(node, "./ram:SpecifiedTradeProduct", "ram:Name", string.Empty, manager);
                     var billedQuantity = decimal.Parse(IsEmptyDefaultValue(node, "./ram:SpecifiedLineTradeDelivery", "ram:BilledQuantity", "0", manager), CultureInfo.InvariantCulture);
@@ -237,9 +237,9 @@ namespace XRechnungCore
                 var id = IsEmptyDefaultValue(buyerPartyNode, "ram:ID", string.Empty);
 
                 var buyerPostalAddressNode = IsEmptyXMLNodeSelect(buyerNode, "./ram:BuyerTradeParty/ram:PostalTradeAddress", manager);
-                // lineOne holds the buyer postcode and defaults to "0", whereas the seller
-                // postcode defaults to empty.
-                var lineOne = IsEmptyDefaultValue(buyerPostalAddressNode, "ram:PostcodeCode", "0");
+                // The buyer postcode defaults to "0", whereas the seller postcode defaults to
+                // empty.
+                var zipCode = IsEmptyDefaultValue(buyerPostalAddressNode, "ram:PostcodeCode", "0");
                 var addressLineOne = IsEmptyDefaultValue(buyerPostalAddressNode, "ram:LineOne", string.Empty);
                 var addressLineTwo = IsEmptyDefaultValue(buyerPostalAddressNode, "ram:LineTwo", string.Empty);
                 var addressLineThree = IsEmptyDefaultValue(buyerPostalAddressNode, "ram:LineThree", string.Empty);
@@ -256,7 +256,7 @@ namespace XRechnungCore
                 var contactName = IsEmptyDefaultValue(buyerNode, "/rsm:CrossIndustryInvoice/rsm:SupplyChainTradeTransaction/ram:ApplicableHeaderTradeAgreement/ram:BuyerTradeParty/ram:DefinedTradeContact",
                     "ram:PersonName", string.Empty, manager);
                 buyerInfo = new XRechnungBuyerInfo(reference, name, addressLineOne, addressLineTwo, addressLineThree,
-                    lineOne, city, countryId, id, vatRegistrationId, email, phone, contactName);
+                    zipCode, city, countryId, id, vatRegistrationId, email, phone, contactName);
             }
             return buyerInfo;
         }
@@ -276,7 +276,7 @@ namespace XRechnungCore
                 var name = IsEmptyDefaultValue(sellerNode, "ram:Name", string.Empty);
                 var contactName = IsEmptyDefaultValue(sellerNode, "./ram:DefinedTradeContact", "ram:PersonName", string.Empty, manager);
                 var phone = IsEmptyDefaultValue(sellerNode, "./ram:DefinedTradeContact/ram:TelephoneUniversalCommunication"
-                                                     , "ram:CompleteNumber", string.Empty, manager); ;
+                                                     , "ram:CompleteNumber", string.Empty, manager);
                 var email = IsEmptyDefaultValue(sellerNode, "./ram:DefinedTradeContact/ram:EmailURIUniversalCommunication"
                                                      , "ram:URIID", string.Empty, manager);
 
@@ -355,7 +355,7 @@ namespace XRechnungCore
 
                 // This reads the same guideline ID that GetXRechnungDocumentVersion parses, here
                 // kept as raw text.
-                var businessProcessId = IsEmptyDefaultValue((XmlNode)doc, "/rsm:CrossIndustryInvoice/rsm:ExchangedDocumentContext/ram:GuidelineSpecifiedDocumentContextParameter",
+                var businessProcessId = IsEmptyDefaultValue(doc, "/rsm:CrossIndustryInvoice/rsm:ExchangedDocumentContext/ram:GuidelineSpecifiedDocumentContextParameter",
                     "ram:ID", string.Empty, manager);
                 paymentDetail = new XRechnungPaymentDetail(paymentDescription, dateDue, accountType,
                     accountInformation, accountName, accountId, financialInstitutionId, businessProcessId);
@@ -411,7 +411,7 @@ namespace XRechnungCore
                 {
                     var attachmentName = IsEmptyDefaultValue(node, "ram:IssuerAssignedID", string.Empty);
                     var attachmentFormat = IsEmptyDefaultValueAttribute(node, "ram:AttachmentBinaryObject",
-                        "mimeCode", "Unknown Format", manager); ;
+                        "mimeCode", "Unknown Format", manager);
                     // The file extension is the MIME subtype: "application/pdf" gives
                     // "<name>.pdf". With no slash, the whole value is used, so a missing mimeCode
                     // gives "<name>.Unknown Format".
