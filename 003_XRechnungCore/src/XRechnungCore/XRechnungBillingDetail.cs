@@ -60,16 +60,16 @@ namespace XRechnungCore
         {
             // Unlike the other summaries, this one starts with its own heading line
             // "Rechnungsdaten".
-            string x = string.Empty;
+            string info = string.Empty;
 
-            x += "Rechnungsdaten" + Environment.NewLine;
+            info += "Rechnungsdaten" + Environment.NewLine;
             // Each value is followed by a space before the line break.
-            x += "Rechnungsnummer: " + this.InvoiceNumber + " " + Environment.NewLine;
-            x += "Rechnungsdatum: " + this.InvoiceDate + " " + Environment.NewLine;
-            x += "Rechnungsart: " + this.InvoiceType + " " + Environment.NewLine;
-            x += "Währung: " + this.Currency + " " + Environment.NewLine;
+            info += "Rechnungsnummer: " + this.InvoiceNumber + " " + Environment.NewLine;
+            info += "Rechnungsdatum: " + this.InvoiceDate + " " + Environment.NewLine;
+            info += "Rechnungsart: " + this.InvoiceType + " " + Environment.NewLine;
+            info += "Währung: " + this.Currency + " " + Environment.NewLine;
 
-            return x;
+            return info;
         }
     }
 }

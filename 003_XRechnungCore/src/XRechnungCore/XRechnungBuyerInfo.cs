@@ -122,31 +122,31 @@ namespace XRechnungCore
         {
             // Builds the buyer summary as German label/value lines. A null property adds an empty
             // value and does not throw, because string concatenation treats null as empty.
-            string x = string.Empty;
+            string info = string.Empty;
 
             // The Leitweg-ID and company name lines end with a space before the line break. The
             // other lines do not.
-            x += "Leitweg-ID: " + this.BuyerReferenceID + " " + Environment.NewLine;
+            info += "Leitweg-ID: " + this.BuyerReferenceID + " " + Environment.NewLine;
             // The label "Name:" appears twice, once for CompanyName and again for the contact Name
             // on the last line. Readers tell them apart only by position.
-            x += "Name: " + this.CompanyName + " " + Environment.NewLine;
-            x += "Adresszeile1: " + this.AdresslineOne + Environment.NewLine;
-            x += "Adresszeile2: " + this.AdresslineTwo + Environment.NewLine;
-            x += "Adresszeile3: " + this.AdresslineThree + Environment.NewLine;
-            x += "Postleitzahl: " + this.Postcode + Environment.NewLine;
-            x += "Ort: " + this.Place + Environment.NewLine;
-            x += "Land: " + this.Country + Environment.NewLine;
+            info += "Name: " + this.CompanyName + " " + Environment.NewLine;
+            info += "Adresszeile1: " + this.AdresslineOne + Environment.NewLine;
+            info += "Adresszeile2: " + this.AdresslineTwo + Environment.NewLine;
+            info += "Adresszeile3: " + this.AdresslineThree + Environment.NewLine;
+            info += "Postleitzahl: " + this.Postcode + Environment.NewLine;
+            info += "Ort: " + this.Place + Environment.NewLine;
+            info += "Land: " + this.Country + Environment.NewLine;
             // Identifier is listed after the address lines and before the tax ID. Changing this
             // order changes the text shown in HeaderDataBuyerInfo.
-            x += "Kennung: " + this.Identifier + Environment.NewLine;
-            x += "UmsatzsteuerID: " + this.TaxID + Environment.NewLine;
-            x += "Email: " + this.Email + Environment.NewLine;
-            x += "Telefon: " + this.Phone + Environment.NewLine;
-            x += "Name: " + this.Name + Environment.NewLine;
+            info += "Kennung: " + this.Identifier + Environment.NewLine;
+            info += "UmsatzsteuerID: " + this.TaxID + Environment.NewLine;
+            info += "Email: " + this.Email + Environment.NewLine;
+            info += "Telefon: " + this.Phone + Environment.NewLine;
+            info += "Name: " + this.Name + Environment.NewLine;
 
             // Every line, including the last, ends with Environment.NewLine. Callers add one more
             // line break before appending the shipping block.
-            return x;
+            return info;
         }
     }
 }

@@ -89,21 +89,21 @@ namespace XRechnungCore
         {
             // The payment terms text goes on its own indented line after the label, followed by a
             // blank line, because it may be a longer free text.
-            string x = string.Empty;
+            string info = string.Empty;
 
-            x += "Skonto weitere Zahlungsbedingungen:" + Environment.NewLine + " " +
+            info += "Skonto weitere Zahlungsbedingungen:" + Environment.NewLine + " " +
                         this.DiscountOtherTermsOfPayment + Environment.NewLine + Environment.NewLine;
-            x += "Fälligkeitsdatum: " + this.DueDate + Environment.NewLine;
-            x += "ZahlungsmittelCode: " + this.MeansOfPaymentCode + Environment.NewLine;
-            x += "Zahlungsmittel: " + this.MeansOfPayment + Environment.NewLine;
-            x += "Kontoinhaber: " + this.AccountOwner + Environment.NewLine;
-            x += "IBAN: " + this.IBAN + Environment.NewLine;
-            x += "BIC: " + this.BIC + Environment.NewLine;
+            info += "Fälligkeitsdatum: " + this.DueDate + Environment.NewLine;
+            info += "ZahlungsmittelCode: " + this.MeansOfPaymentCode + Environment.NewLine;
+            info += "Zahlungsmittel: " + this.MeansOfPayment + Environment.NewLine;
+            info += "Kontoinhaber: " + this.AccountOwner + Environment.NewLine;
+            info += "IBAN: " + this.IBAN + Environment.NewLine;
+            info += "BIC: " + this.BIC + Environment.NewLine;
             // The specification identifier goes last, under a blank line and a heading. Unlike the
             // other lines, it has no trailing line break.
-            x += Environment.NewLine + "Spezifikationskennung" + Environment.NewLine + this.SpecificationIdentifier;
+            info += Environment.NewLine + "Spezifikationskennung" + Environment.NewLine + this.SpecificationIdentifier;
 
-            return x;
+            return info;
         }
     }
 }

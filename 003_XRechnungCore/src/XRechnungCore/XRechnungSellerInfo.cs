@@ -111,23 +111,23 @@ namespace XRechnungCore
             // The line order here is what HeaderDataSellerInfo returns. The contact name comes
             // after the identifier, so it is not confused with CompanyName, which is labelled
             // "Firmenname".
-            string x = string.Empty;
+            string info = string.Empty;
 
-            x += "Firmenname: " + this.CompanyName + Environment.NewLine;
-            x += "Adresszeile1: " + this.AdressLine1 + Environment.NewLine;
-            x += "Adresszeile2: " + this.AdressLine2 + Environment.NewLine;
-            x += "Adresszeile3: " + this.AdressLine3 + Environment.NewLine;
-            x += "Postleitzahl: " + this.PostCode + Environment.NewLine;
-            x += "Ort: " + this.Place + Environment.NewLine;
-            x += "Länderkürzel: " + this.CountryCode + Environment.NewLine;
-            x += "Kennung: " + this.Identifier + Environment.NewLine;
-            x += "Name: " + this.Name + Environment.NewLine;
-            x += "Telefonnummer: " + this.PhoneNumber + Environment.NewLine;
-            x += "Email: " + this.Email + Environment.NewLine;
+            info += "Firmenname: " + this.CompanyName + Environment.NewLine;
+            info += "Adresszeile1: " + this.AdressLine1 + Environment.NewLine;
+            info += "Adresszeile2: " + this.AdressLine2 + Environment.NewLine;
+            info += "Adresszeile3: " + this.AdressLine3 + Environment.NewLine;
+            info += "Postleitzahl: " + this.PostCode + Environment.NewLine;
+            info += "Ort: " + this.Place + Environment.NewLine;
+            info += "Länderkürzel: " + this.CountryCode + Environment.NewLine;
+            info += "Kennung: " + this.Identifier + Environment.NewLine;
+            info += "Name: " + this.Name + Environment.NewLine;
+            info += "Telefonnummer: " + this.PhoneNumber + Environment.NewLine;
+            info += "Email: " + this.Email + Environment.NewLine;
             // The last line also ends with a line break.
-            x += "UmsatzsteuerID: " + this.TaxID + Environment.NewLine;
+            info += "UmsatzsteuerID: " + this.TaxID + Environment.NewLine;
 
-            return x;
+            return info;
         }
     }
 }

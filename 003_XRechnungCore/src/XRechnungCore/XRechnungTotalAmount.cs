@@ -100,16 +100,16 @@ namespace XRechnungCore
             // Decimal values are formatted with the current culture, so the decimal separator
             // follows the thread culture, for example 113,05 under German settings. The labels are
             // fixed German text.
-            string x = $"Summe aller Positionen (Netto): {TotalAmountOfAllPositions_Netto}{Environment.NewLine}" +
-                       $"Summe Nachlässe (Netto): {TotalDiscounts_Netto}{Environment.NewLine}" +
-                       $"Summe Zuschläge (Netto): {SumOfSurcharges}{Environment.NewLine}" +
-                       $"Gesamtsumme (Netto): {TotalAmount_Netto}{Environment.NewLine}" +
-                       $"Summe Umsatzsteuer in Abrechnungswährung: {TotalSalesTaxInBillingCurrency}{Environment.NewLine}" +
-                       $"Gesamtsumme (Brutto): {TotalSum_Brutto}{Environment.NewLine}" +
-                       $"GezahlterBetrag (Brutto): {PaidAmount_Brutto}{Environment.NewLine}" +
-                       $"FälligerBetrag (Brutto): {AmountDue_Brutto}{Environment.NewLine}";
+            string info = $"Summe aller Positionen (Netto): {TotalAmountOfAllPositions_Netto}{Environment.NewLine}" +
+                          $"Summe Nachlässe (Netto): {TotalDiscounts_Netto}{Environment.NewLine}" +
+                          $"Summe Zuschläge (Netto): {SumOfSurcharges}{Environment.NewLine}" +
+                          $"Gesamtsumme (Netto): {TotalAmount_Netto}{Environment.NewLine}" +
+                          $"Summe Umsatzsteuer in Abrechnungswährung: {TotalSalesTaxInBillingCurrency}{Environment.NewLine}" +
+                          $"Gesamtsumme (Brutto): {TotalSum_Brutto}{Environment.NewLine}" +
+                          $"GezahlterBetrag (Brutto): {PaidAmount_Brutto}{Environment.NewLine}" +
+                          $"FälligerBetrag (Brutto): {AmountDue_Brutto}{Environment.NewLine}";
             // The string ends with a trailing line break after the amount due.
-            return x;
+            return info;
         }
     }
 }
