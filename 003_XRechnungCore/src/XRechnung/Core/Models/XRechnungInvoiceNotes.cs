@@ -30,21 +30,21 @@ namespace XRechnung.Core.Models
 
         public override string ToString()
         {
-            string t = string.Empty;
+            string info = string.Empty;
             // SubjectCode and Content must not be null here, because .Length on null throws
             // NullReferenceException. An empty string skips its line.
             if (this.SubjectCode.Length != 0)
             {
-                t += "Betreff Code: " + this.SubjectCode + Environment.NewLine;
+                info += "Betreff Code: " + this.SubjectCode + Environment.NewLine;
             }
 
             if (this.Content.Length != 0)
             {
-                t += "Bemerkung: " + this.Content + Environment.NewLine;
+                info += "Bemerkung: " + this.Content + Environment.NewLine;
             }
 
             // Returns an empty string when both fields are empty.
-            return t;
+            return info;
         }
     }
 }
