@@ -21,10 +21,8 @@ namespace QuateFen
         public static void AddTable(string TableName, string Query)
         {
             RallanoCon.Query = Query;
-            DataTable dataTable = new DataTable(TableName);
-            // The table created above is replaced by the query result, so TableName is not
-            // applied.
-            dataTable = RallanoCon.GetDataTable();
+            // TableName is not applied to the query result.
+            DataTable dataTable = RallanoCon.GetDataTable();
             ds.Tables.Add(dataTable);
         }
 

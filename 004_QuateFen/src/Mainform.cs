@@ -129,7 +129,7 @@ namespace QuateFen
                             // The range check runs whenever both texts parse, even after a failed
                             // check above. An end date before the start date keeps the dialog
                             // open. An equal date is allowed.
-                            if (DateTime.TryParse(tbVonDatum.Text, out DateTime test1) == true && DateTime.TryParse(tbBisDatum.Text, out DateTime test2) == true)
+                            if (DateTime.TryParse(tbVonDatum.Text, out _) == true && DateTime.TryParse(tbBisDatum.Text, out _) == true)
                             {
                                 DateTime VonDatum = DateTime.Parse(tbVonDatum.Text);
                                 DateTime BisDatum = DateTime.Parse(tbBisDatum.Text);
@@ -226,7 +226,7 @@ namespace QuateFen
             {
                 if (i > 0)
                 {
-                    cmdl += s.ToString();
+                    cmdl += s;
                 }
                 i++;
             }
@@ -276,7 +276,6 @@ namespace QuateFen
             }
             catch (Exception E)
             {
-                ComponentResourceManager resources = new ComponentResourceManager(typeof(Mainform));
                 DialogResult dlg = RallanoCon.Show(this, "Es konnte keine Verbindung aufgebaut werden. Für weitere Details klicken sie auf NEIN", "Verbindungsfehler!", new DialogResult[] { DialogResult.OK, DialogResult.No }, Data.close, 0);
 
                 if (dlg == DialogResult.No)
@@ -373,7 +372,7 @@ namespace QuateFen
             return lastDayThisMonth;
         }
 
-        private void barListItem1_ListItemClick(object sender, ListItemClickEventArgs e)
+        private void barListAnsicht_ListItemClick(object sender, ListItemClickEventArgs e)
         {
             barZeitraum.Caption = "";
             barLadeDaten.Caption = "";
@@ -590,8 +589,7 @@ namespace QuateFen
             }
             else if (barListAnsicht.Caption.Equals("Anzahl Mitarbeiter pro Anfangs-Stunde"))
             {
-                DataTable dtAnzahl = new DataTable();
-                dtAnzahl = RallanoCon.GetDataTable();
+                DataTable dtAnzahl = RallanoCon.GetDataTable();
                 DataTable dtAnzahlNew = dtAnzahl.Clone();
                 DataRow drAnzahlNew;
                 int iVonStd;
@@ -804,7 +802,7 @@ namespace QuateFen
                 int fRowCount = dtESJ2.Rows.Count;
                 float fFortschritt = 1;
                 int Fortschritt1;
-                int lettersprocessed = 0;
+                int FortschrittAngezeigt = 0;
 
                 foreach (DataRow dr8 in dtESJ2.Rows)
                 {
@@ -815,11 +813,11 @@ namespace QuateFen
                         // fFortschritt starts at 1, so the first row already counts as one.
                         Fortschritt1 = (int)(fFortschritt / fRowCount * 10);
                         
-                        if (Fortschritt1 > lettersprocessed)
+                        if (Fortschritt1 > FortschrittAngezeigt)
                         {
                             barLadeDaten.Caption = "Stundennachweise werden konvertiert... " + fFortschritt + " Datensätze von " + fRowCount + " konvertiert";
                             Application.DoEvents();
-                            lettersprocessed = Fortschritt1;
+                            FortschrittAngezeigt = Fortschritt1;
                         }
                         fFortschritt = fFortschritt + 1;
 
@@ -1087,8 +1085,7 @@ namespace QuateFen
                 String[] split4 = System.Text.RegularExpressions.Regex.Split(split3[1], "AND");
                 String strMandant = split4[0];
 
-                DataTable dtTemp2 = new DataTable();
-                dtTemp2 = RallanoCon.GetDataTable();
+                DataTable dtTemp2 = RallanoCon.GetDataTable();
 
                 String SQLSPL = "SELECT s.SPEKEY, s.spl_arbtnr1, s.spl_arbtnr2, s.spl_arbtnr3, s.spl_arbtnr4, s.spl_arbtnr5, s.spl_arbtnr6, s.spl_arbtnr7, s.spl_arbtF, s.SPL_PAZTGL, s.SPL_MNORMAZ\r\n                            FROM PUB.SPL s\r\n                            WHERE s.SMAKEY = mandant";
                 // mandant, vondatum and bisdatum are text placeholders, replaced further down
@@ -1828,7 +1825,7 @@ namespace QuateFen
         {
         }
 
-        private void barButtonItem2_ItemClick(object sender, ItemClickEventArgs e)
+        private void barButtonPrint_ItemClick(object sender, ItemClickEventArgs e)
         {
             // Prints on A4 in landscape, without filter and data headers.
             pivotGrid.OptionsPrint.PageSettings.PaperKind = System.Drawing.Printing.PaperKind.A4;
@@ -2018,12 +2015,11 @@ namespace QuateFen
                 }
             }
             
-            decimal enummyReplace = new decimal(0);
             // Every cell that reaches this line is converted to decimal, and a zero is shown
             // blank.
-            enummyReplace = Convert.ToDecimal(e.Value);
+            decimal cellValue = Convert.ToDecimal(e.Value);
             
-            if (enummyReplace == 0) 
+            if (cellValue == 0) 
             { 
                 e.DisplayText = ""; 
             }
@@ -2220,7 +2216,7 @@ namespace QuateFen
             this.barListAnsicht.Id = 1;
             this.barListAnsicht.Name = "barListAnsicht";
             this.barListAnsicht.ShowMenuCaption = true;
-            this.barListAnsicht.ListItemClick += new DevExpress.XtraBars.ListItemClickEventHandler(this.barListItem1_ListItemClick);
+            this.barListAnsicht.ListItemClick += new DevExpress.XtraBars.ListItemClickEventHandler(this.barListAnsicht_ListItemClick);
             // 
             // barZeitraum
             // 
@@ -2264,7 +2260,7 @@ namespace QuateFen
             this.barButtonPrint.Glyph = Data.printer1;
             this.barButtonPrint.Id = 5;
             this.barButtonPrint.Name = "barButtonPrint";
-            this.barButtonPrint.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barButtonItem2_ItemClick);
+            this.barButtonPrint.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barButtonPrint_ItemClick);
             // 
             // bar3
             // 
